@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using iC3D_Client.Data;
+using iC3D_Client.Controller;
+using System.Windows.Threading;
+using System.Timers;
+using log4net;
+
+
+namespace iC3D_Client.View.Main
+{
+    /// <summary>
+    /// Interaction logic for VoiceConfiguration.xaml
+    /// </summary>
+    public partial class VoiceConfiguration : Window
+    {
+        /// <summary>
+        /// Combo box indexes map one-to-one to these lists, because both are filled in the same
+        /// order.
+        /// </summary>
+        private List<DeviceInfo> inputdevices;
+        private List<DeviceInfo> outputdevices;
+        private int soundsystem;
+        private ColiseumUserProfile profile;
+        private System.Timers.Timer timer1;
+        private int _selectedInputID;
+        private int _selectedOutputID;
+
+        private VoIPController _controller;
+
+        /// <summary>
+        /// Lets the user pick voice input and output devices and shows the live microphone level.
+        /// </summary>
+        public VoiceConfiguration()
+        {
+            profile = ColiseumUserProfile.GetUserProfile;
+            timer1 = new System.Timers.Timer();
+            timer1.Interval = 100;
+            timer1.Elapsed += new ElapsedEventHandler(timer1_Elapsed);
+            
+            
+            InitializeComponent();
+            
+            inputdevices = new List<DeviceInfo>();
+            outputdevices = new List<DeviceInfo>();
+
+            _controller = profile.GetCurrentSession().VoipController;
+
+            // Devices are listed and the level timer started only when the controller was already
+            // initialized before this window opened.
+            if (!_controller.IsInitilized())
+            {
+                if (!_controller.Initialize())
+                {
+                    MessageBox.Show("Failed to initialize sound control");
+                }
+            }
+            else
+            {
+                ListDevices(2);
+                timer1.Start();
+            }
+
+            // These IDs are read after ListDevices has set the combo selections. That raised
+            // SelectionChanged, which may already have written new IDs into the profile. Cancel
+            // restores these values.
+            _selectedInputID = ColiseumUserProfile.GetUserProfile.SelectedInputDeviceID;
+            _selectedOutputID = ColiseumUserProfile.GetUserProfile.SelectedOutputDeviceID;
+        }
+
+
+        /// <summary>
+        /// Runs on a thread-pool thread, so the ProgressBar can only be updated through the
+        /// Dispatcher.
+        /// </summary>
+        void timer1_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            if (_controller.IsInitilized())
+            {
+                int _Microphone = (_controller.GetCurrentInputLevel());
+                Dispatcher.Invoke(DispatcherPriority.Normal, new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    // Clamped to the bar's Maximum of 20; a reading of 35 shows as 20.
+                    MicrophoneLevel.Value = _Microphone>20 ? 20 : _Microphone;
+                }));
+            }
+        }
+
+        #region Private Methods
+        /// <summary>
+        /// The soundsystem argument is only stored; the device lists come from the controller.
+        /// </summary>
+        private void ListDevices(int nSoundSystem)
+        {    
+            int _CurrentInputID = 0, _CurrentOutputID = 0;
+            // Clearing the combo boxes resets SelectedIndex to -1 and raises SelectionChanged,
+            // which the handler skips for -1.
+            inputComboBox.Items.Clear();
+            outputComboBox.Items.Clear();
+            inputdevices.Clear();
+            outputdevices.Clear();
+
+            soundsystem = nSoundSystem;
+
+            inputdevices = _controller.ListInputDevices();
+            outputdevices = _controller.ListOutputDevices();
+
+            for (int i = 0; i < inputdevices.Count; i++)
+            {
+                string item = inputdevices[i].devicename;
+                inputComboBox.Items.Add(item);
+
+                // A device whose ID matches the profile becomes the selection. With no match, the
+                // index stays 0, the first device.
+                if (inputdevices[i].deviceid == profile.SelectedInputDeviceID)
+                {
+                    _CurrentInputID = i;
+                }
+            }
+
+            for (int i = 0; i < outputdevices.Count; i++)
+            {
+                string item = outputdevices[i].devicename;
+                outputComboBox.Items.Add(item);
+
+                if (outputdevices[i].deviceid == profile.SelectedOutputDeviceID)
+                {
+                    _CurrentOutputID = i;
+                }
+            }
+            // Setting SelectedIndex raises SelectionChanged, which writes the profile and
+            // reinitializes sound.
+            inputComboBox.SelectedIndex = _CurrentInputID;
+            outputComboBox.SelectedIndex = _CurrentOutputID;
+        }
+        #endregion
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+        }
+        private void SetButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// Puts back the device IDs captured when the window opened, then reapplies them.
+        /// </summary>
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            profile.SelectedInputDeviceID = _selectedInputID;
+            profile.SelectedOutputDeviceID = _selectedOutputID;
+            
+            SetChange();
+        }
+        /// <summary>
+        /// Initializes the controller if needed; otherwise reinitializes it so changed device IDs
+        /// take effect. On failure it only shows a message.
+        /// </summary>
+        private void SetChange()
+        {
+            if (!_controller.IsInitilized())
+            {
+                if (!_controller.Initialize())
+                {
+                    MessageBox.Show("Failed to initialize sound system. Make sure you have selected the correct IDs!");
+                    return;
+                }
+            }
+            else
+            {
+                if (!_controller.ReInitilize())
+                {
+                    MessageBox.Show("Failed to initialize sound system. Make sure you have selected the correct IDs!");
+                    return;
+                }
+            }
+        }
+
+        private void Window_Unloaded(object sender, RoutedEventArgs e)
+        {
+            // The timer keeps firing on its own thread unless it is stopped here.
+            timer1.Stop();
+            timer1.Dispose();
+        }
+
+        private void SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            int inID =-1, outID =-1;
+            // -1 means no selection, for example while the items are being cleared.
+            if (inputComboBox.SelectedIndex != -1)
+            {
+                DeviceInfo _inInfo = inputdevices[inputComboBox.SelectedIndex];
+                inID = _inInfo.deviceid;
+                profile.SelectedInputDeviceID = inID;
+            }
+            if (outputComboBox.SelectedIndex != -1)
+            {
+                DeviceInfo _outInfo = outputdevices[outputComboBox.SelectedIndex];
+                outID = _outInfo.deviceid;
+                profile.SelectedOutputDeviceID = outID;
+            }
+            // Every selection change reinitializes the sound system immediately; Set only closes
+            // the window.
+            SetChange();
+        }
+    }
+}
