@@ -1,0 +1,31 @@
+using System;
+using System.Configuration;
+using System.Threading;
+
+namespace FrontEnd.Tests
+{
+    static class Support
+    {
+        /// <summary>Polls until the condition holds or the time is up; returns the condition.</summary>
+        public static bool Until(Func<bool> condition, int milliseconds = 5000)
+        {
+            var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+            while (!condition() && DateTime.UtcNow < end)
+            {
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// Sets a part's setting for the test run. Mono reads settings from the host's own
+        /// configuration file, not the test assembly's, so they are set here.
+        /// </summary>
+        public static void Setting(Type typeInPart, string settingsClass, string name, object value)
+        {
+            var settings = (ApplicationSettingsBase)typeInPart.Assembly.GetType(settingsClass)
+                .GetProperty("Default").GetValue(null);
+            settings[name] = value;
+        }
+    }
+}
