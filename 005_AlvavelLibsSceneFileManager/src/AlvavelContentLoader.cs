@@ -12,9 +12,9 @@ using System.Xml;
 using AlvavelExperience.Control.ContentRepository.Models;
 using AlvavelExperience.Control.ContentRepository;
 
-using Alvavel.Services.ExperienceServices;
+using Eon.Services.ExperienceServices;
 using Alvavel.Libs.Utilities;
-using Alvavel.Libs.AlvavelXLib;
+using ALVAVELEventStateMachine = Alvavel.Libs.EonXLib.EONEventStateMachine;
 using log4net;
 
 namespace Alvavel.Libs.SceneFileManager
@@ -186,7 +186,7 @@ namespace Alvavel.Libs.SceneFileManager
                                 }
                                 else if (request.ContentID != -1)
                                 {
-                                    EEPortalServices.IncreaseContentDownloadCount(Alvavel.Services.ExperienceServices.Configurations.DefaultUserid, request.ContentID);
+                                    EEPortalServices.IncreaseContentDownloadCount(Eon.Services.ExperienceServices.Configurations.DefaultUserid, request.ContentID);
                                 }
                                 break;
 
@@ -233,6 +233,7 @@ namespace Alvavel.Libs.SceneFileManager
         /// </summary>
         private void OnDownloadFailed(ContentDownloadRequest request)
         {
+            someobjectnotdownloaded = true;
             //If the file is corrupted,(probably half-way saved when progress was cancelled / error occured)
             //then delete it from the disk.
             if (File.Exists(request.DestinationPath))
@@ -258,7 +259,7 @@ namespace Alvavel.Libs.SceneFileManager
                         _xmlNodeHash.Remove(xn);
                     }
 
-                    totalnumobjects--;
+                    totalnumobjects -= request.Requesters.Count;
                     // If the dropped object was the last one still outstanding, this finishes
                     // loading here and signals the event so a waiting LoadNextObject can return.
                     if (objectposition >= totalnumobjects)
@@ -267,6 +268,24 @@ namespace Alvavel.Libs.SceneFileManager
                         loadedallobjects = true;
 
                         finisheddownload.Set();
+                    }
+                }
+            }
+            else
+            {
+                // Any other content is dropped alone: a node waits no longer for it and loads
+                // without it (ValidateNode drops media that is not on disk).
+                lock (locker)
+                {
+                    foreach (XmlNode xn in request.Requesters)
+                    {
+                        List<ContentDownloadRequest> requestContainer = _xmlNodeHash[xn] as List<ContentDownloadRequest>;
+                        if (requestContainer != null && requestContainer.Remove(request) && requestContainer.Count == 0)
+                        {
+                            objectstoloadimmediately.Add(xn);
+                            _xmlNodeHash.Remove(xn);
+                            finisheddownload.Set();
+                        }
                     }
                 }
             }
@@ -291,7 +310,7 @@ namespace Alvavel.Libs.SceneFileManager
         public void LoadInitialObjects(string xmlpath , int initialcount)
         {
             // tell alvavel to load the scene
-            _AlvavelEventSender.SendEventToAlvavel("BatchLoadObjects=" + xmlpath);
+            _AlvavelEventSender.SendEventToEon("BatchLoadObjects=" + xmlpath);
 
             // make the object position point to the last object that was loaded
             // so it will try to load the next object when called LoadNextObject()
@@ -357,7 +376,7 @@ namespace Alvavel.Libs.SceneFileManager
 
             path = outputxml;   // remember absolute path so that we can delete it afterwards
 
-            _AlvavelEventSender.SendEventToAlvavel("BatchLoadObjects=" + path);
+            _AlvavelEventSender.SendEventToEon("BatchLoadObjects=" + path);
             // The batch file is kept until the next RemoveTemporaryFiles call, after the engine
             // has read it.
             pathprevtempfile = path;
@@ -448,7 +467,7 @@ namespace Alvavel.Libs.SceneFileManager
 
                     pathprevtempfile = path;    // this is so that we can delete in the future, we can not delete right after we send to alvavel for this TEMPORARY FILE
 
-                    _AlvavelEventSender.SendEventToAlvavel("AddObjectWhileLoadingScene=" + path);
+                    _AlvavelEventSender.SendEventToEon("AddObjectWhileLoadingScene=" + path);
                 }
                 catch (Exception e)
                 {

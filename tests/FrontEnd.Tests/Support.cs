@@ -1,6 +1,11 @@
 using System;
 using System.Configuration;
 using System.Threading;
+using Xunit;
+
+// The first download in a Mono process stalls every timer for most of a second, which would
+// break the event queue's timing tests running beside it; so test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace FrontEnd.Tests
 {
