@@ -8,7 +8,7 @@ using System.Xml;
 using Alvavel.Libs.SceneFileManager;
 using Alvavel.Libs.Utilities;
 
-using LorveVio.Control.ContentRepository.Models;
+using AlvavelExperience.Control.ContentRepository.Models;
 using LorveVio.Control.Modules.EonXController;
 using LorveVio.SharedComponent.Model;
 using LorveVio.SharedComponent.Model.Media;
@@ -17,7 +17,7 @@ using System.Windows.Threading;
 
 namespace LorveVio.SharedComponent.Controller
 {
-    public class LorveVioController : EonController
+    public class EonExperienceController : EonController
     {
         #region Variables
 
@@ -65,7 +65,7 @@ namespace LorveVio.SharedComponent.Controller
         /// <summary>
         /// Replaced with a new loader each time an .eos scene passes the version check.
         /// </summary>
-        private EonContentLoader eonloader;
+        private AlvavelContentLoader eonloader;
 
         //Flag if the Eon Simulation is loaded
         protected bool _IsSimulationLoaded = false;
@@ -80,9 +80,16 @@ namespace LorveVio.SharedComponent.Controller
 
         public enum ViewMode
         {
-            ViewMode2D = 1,
-            ViewMode3D = 2,
-            ViewMode3DWalk = 3
+            VIEW_MODE_2D = 1,
+            VIEW_MODE_3D = 2,
+            VIEW_MODE_WALK = 3
+        }
+
+        public enum NavMode
+        {
+            NAV_MODE_2D = 1,
+            NAV_MODE_3D = 2,
+            NAV_MODE_WALK = 3
         }
         public delegate void ViewModeSetHandler(int viewmode);
         public event ViewModeSetHandler ViewModeSet;
@@ -148,7 +155,7 @@ namespace LorveVio.SharedComponent.Controller
         #region LorveVioController Properties
 
         /// <summary>
-        /// Defaults to ViewMode3DWalk. Only SetViewMode changes it; ViewMode events from the viewer
+        /// Defaults to VIEW_MODE_WALK. Only SetViewMode changes it; ViewMode events from the viewer
         /// are passed on through ViewModeSet but do not update it.
         /// </summary>
         public ViewMode CurrentViewMode
@@ -168,7 +175,7 @@ namespace LorveVio.SharedComponent.Controller
             if (_IsSimulationLoaded)
             {
                 _CurrentViewMode = mode;
-                 // ViewMode3D becomes "ViewMode=2". The enum values are sent as numbers, so they
+                 // VIEW_MODE_3D becomes "ViewMode=2". The enum values are sent as numbers, so they
                  // must match the viewer's numbering.
                  string eventValue = string.Format("{0}{1}", SetViewModePrefix, (int)mode);
                 SendEventToEon(eventValue);
@@ -211,7 +218,7 @@ namespace LorveVio.SharedComponent.Controller
 
         private EoSInformation _EOSInformation;
         private bool _IsPlanLoaded;
-        private ViewMode _CurrentViewMode = ViewMode.ViewMode3DWalk;
+        private ViewMode _CurrentViewMode = ViewMode.VIEW_MODE_WALK;
         private static UInt64 WorkingDirectoryID;
         private static UInt64 NextWorkingDirectoryID
         {
@@ -227,7 +234,7 @@ namespace LorveVio.SharedComponent.Controller
         /// Every controller starts with its own random working directory. CleanUp replaces it
         /// before each scene is opened.
         /// </summary>
-        public LorveVioController(ref AxEONXLib2.AxControl2 eonx)
+        public EonExperienceController(ref AxEONXLib2.AxControl2 eonx)
                 : base(ref eonx)
         {
             _EOSInformation = new EoSInformation(GenerateNewCreatorWorkingDirectory());
@@ -677,7 +684,7 @@ namespace LorveVio.SharedComponent.Controller
                             // IsPlanLoaded stays false until dowork loads the last object or the
                             // viewer reports PlanLoaded. Each Prepare event is skipped if the
                             // scene source file does not exist.
-                            eonloader = new EonContentLoader(this._EonEventSender, protototypesloadimmediately, protototypesdelayedload);
+                            eonloader = new AlvavelContentLoader(this._EonEventSender, protototypesloadimmediately, protototypesdelayedload);
                             eonloader.StartDownloadContent();
                             this._IsPlanLoaded = false;
                             this.SendPrepareLoadSceneEvent(_EOSInformation.SceneMetadata.Source);
