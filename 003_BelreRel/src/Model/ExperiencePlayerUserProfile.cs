@@ -12,7 +12,7 @@ using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 
 namespace BelreRel.Model
 {
-    class ExperiencePlayerUserProfile:LorveVio.SharedComponent.Model.LorveVioUserProfile
+    class ExperiencePlayerUserProfile:LorveVio.SharedComponent.Profile.UserProfile
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
