@@ -11,15 +11,10 @@ using iC3D_Client.View.Misc;
 using iC3D_Client.View.Startup.Attendee;
 using log4net;
 using System.Reflection;
-using iC3D_Client.View.Meeting;
-using iC3D_Client.VideoplayerLib.VideoPlayer;
 using Alvavel.Libs.Utilities;
-using iC3D_Client.View.Main.MenuComponents;
 using System.ComponentModel;
 using iC3D_Client.Util;
 using LorveVio.SharedComponent.View;
-using iC3D_Client.View.Shared;
-using ServiceInterface.DTOs;
 namespace iC3D_Client
 {
   /// <summary>

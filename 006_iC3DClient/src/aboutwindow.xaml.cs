@@ -1,5 +1,4 @@
 using System.Windows;
-using iC3D_Client.Preferences;
 
 namespace iC3D_Client
 {

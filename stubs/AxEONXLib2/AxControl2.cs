@@ -3,8 +3,12 @@
 // the parts call, so that their code runs. It keeps every event it is sent, acknowledges each
 // "WEBEvents" input with an OnEvent whose node name is "WEBEventsDone", raises OnStartComplete
 // after Start2, and lets a caller raise an engine out event ("Name=Value") as the engine would.
+// The engine's multi-user client is not rebuilt either: a connect command
+// ("NetworkManager=set#RemoteHost=h#RemotePort=p#...#Connect=true") is answered with
+// "Connected=true" when it names a host and a port, else with "Connected=false".
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -66,6 +70,13 @@ namespace AxEONXLib2
             {
                 object ack = value;
                 Task.Delay(AcknowledgeDelay).ContinueWith(t => Raise(() => OnEvent?.Invoke(this, new _IControlEvent_OnEventEvent("WEBEventsDone", ack))));
+            }
+            string command = Convert.ToString(value);
+            if (command.StartsWith("NetworkManager=set") && command.EndsWith("#Connect=true"))
+            {
+                Match port = Regex.Match(command, "#RemoteHost=[^#]+#RemotePort=([0-9]{1,5})#");
+                string connected = port.Success && int.Parse(port.Groups[1].Value) is int p && p > 0 && p < 65536 ? "true" : "false";
+                Task.Delay(AcknowledgeDelay).ContinueWith(t => Raise(() => RaiseOutEvent("Connected=" + connected)));
             }
         }
 

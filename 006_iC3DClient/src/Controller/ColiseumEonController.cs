@@ -10,18 +10,12 @@ using LorveVio.SharedComponent.Model.Media;
 using LorveVio.SharedComponent.Controller;
 using LorveVio.SharedComponent.ViewModel;
 using LorveVio.SharedComponent.View;
-using LorveVio.SharedComponent.Extension;
 using iC3D_Client.Data;
-using LorveVio.SharedComponent.Factory;
 using iC3D_Client.Controller;
-using Eon.Utilities.Extension;
-using LorveVio.SharedComponent.Model.Document;
 using System.Xml;
 using System.IO;
 using System.Diagnostics;
-using LorveVio.SharedComponent.Com;
 using Alvavel.Libs.SceneFileManager;
-using iC3D_Client.ViewModel;
 using System.Web;
 
 
@@ -175,7 +169,27 @@ namespace iC3D_Client.Controller
         }
         void dowork()
         {
-            var testconloader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
+            AlvavelContentLoader _ContentLoader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
+
+            // Each call loads one object. The finished event is sent only on the call where the
+            // loader first reports that all objects are loaded.
+            if(_ContentLoader!=null)
+            if (_ContentLoader.loadedallobjects != true)
+            {
+                _ContentLoader.LoadNextObject();
+                if (_ContentLoader.loadedallobjects == true)
+                {
+
+                    // The warning is shown once, after the last object, and the finished event is
+                    // still sent.
+                    if (_ContentLoader.someobjectnotdownloaded)
+                        System.Windows.MessageBox.Show("One or more contents could not be loaded into this computer.", "Content Warning", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+
+                    SendLoadSceneFinishedEvent();
+                }
+
+            }
+          
         }
 
         /// <summary>
@@ -183,15 +197,42 @@ namespace iC3D_Client.Controller
         /// </summary>
         private void TaskLoadAllObjects()
         {
-            var loader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
+            AlvavelContentLoader _ContentLoader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
+            List<XmlNode> _TmpList = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstoloadimmediately;
+            List<XmlNode> _TmpList2 = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstodownload;
 
-            var objstoimmediateload = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstoloadimmediately;
-            var objstodownload = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstodownload;
-
-            if (loader == null)
+            if (_ContentLoader != null)
             {
-                log.Debug("eonloader object is NULL, should not happen!");
+                // The branch order matters. Both lists empty finishes at once. Only immediate
+                // objects validates the scene and loads that many. Both non-empty uses the
+                // parameterless initial load. Only downloads starts the one-by-one loader.
+                if ((_TmpList.Count == 0 && _TmpList2.Count == 0))
+                {
+                    SendLoadSceneFinishedEvent();
+                    return;
+                }
+
+                if (_TmpList.Count != 0 && _TmpList2.Count == 0)
+                {
+                    EoSFile.ValidateScene(ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.scenexmlfile);
+                    _ContentLoader.LoadInitialObjects(ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.scenexmlfile, _TmpList.Count);
+                    return;
+                }
+
+                if (_TmpList.Count != 0)
+                {
+                    _ContentLoader.LoadInitialObjects();
+                    return;
+                }
+                if (_TmpList2.Count != 0)
+                {
+                    LoadSingleObject();
+                    return;
+                }
             }
+            else
+                log.Debug("eonloader object is NULL, should not happen!");
+            
         }
         private void LoadAllObjects()
         {
@@ -206,19 +247,11 @@ namespace iC3D_Client.Controller
             // Split always yields at least one element, so parts[0] is safe; parts[1] only exists
             // when the input contains '='.
             string[] parts = _values.Split('=');
-            try
+            if (parts.Length > 1)
             {
                 // Re-joins everything after the first '=' so a value that itself holds '=' stays
-                // whole. With no '=' at all, IndexOf returns -1, the substring is the whole input,
-                // and writing parts[1] on a one-element array throws.
+                // whole. Keys that arrive without '=' go on to their branches below.
                 parts[1] = _values.Substring(_values.IndexOf('=') + 1);
-            }
-            catch
-            {
-                // Reached only when the array has one element, so this indexing throws again and
-                // the exception leaves the method; keys that arrive without '=' never reach the
-                // handlers below.
-                parts[1] = _values.Split('=')[1];
             }
 
             
@@ -306,6 +339,34 @@ namespace iC3D_Client.Controller
             {
                 LoadSingleObject();
 
+                return;
+            }
+            if (parts[0] == "LoadReadOnlyWiki")
+            {
+
+                //value="5a6e29bf-3976-49c7-af03-72110e94f75b+https://en.wikipedia.org/wiki/Kyoto_%E2%80%93_Imperial_palace"
+                string[] _values2 = parts[1].Split(new char[] { '+' });
+                // The value is "guid+path". new Guid throws FormatException if the first part is
+                // not a GUID.
+                Guid _guid = new Guid(_values2[0]);
+                _EonController_LoadReadOnlyWiki(new EONWiki(_guid, _values2[1]));
+                return;
+            }
+            if (parts[0] == "LoadReadOnlyHyperlink")
+            {
+
+                //value="5a6e29bf-3976-49c7-af03-72110e94f75b+https://en.wikipedia.org/wiki/Kyoto_%E2%80%93_Imperial_palace"
+                string[] _values2 = parts[1].Split(new char[] { '+' });
+                Guid _guid = new Guid(_values2[0]);
+                _EonController_LoadReadOnlyHyperlink( new EONHyperlink(_guid, _values2[1]));
+                return;
+            }
+            if (parts[0] == "GateTravelRequest")
+            {
+                if (TravelRequested!=null)
+                {
+                    TravelRequested.Invoke(parts[1]);
+                }
                 return;
             }
             // Any key not handled here is passed to the base controller.

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ZenteVex;
 using log4net;
-using iC3D_Client.Controller.Interfaces;
 using iC3D_Client.Data;
 
 using Alvavel.Libs.Utilities;

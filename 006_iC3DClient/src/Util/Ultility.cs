@@ -1,16 +1,11 @@
-using iC3D_Client.View.Util;
-using ServiceInterface.DTOs;
 using System;
 
 using System.Reflection;
 using log4net;
-using iC3D_Client.EDE.Interfaces.Controllers;
 using Alvavel.Libs.EonXLib;
-using LorveVio.SharedComponent.DataModel;
 using LorveVio.SharedComponent;
 using iC3D_Client.Data;
 using iC3D_Client.View.Main;
-using iC3D_Client.MenuComponents.MasterPlanComponents;
 using System.Net;
 using System.IO;
 

@@ -4,14 +4,11 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Globalization;
 
-using iC3D_Client.View.Auth;
 using iC3D_Client.Controller;
 using Alvavel.Libs.EonXLib;
 using LorveVio.SharedComponent;
-using LorveVio.SharedComponent.Utility;
 using iC3D_Client.Util;
 using iC3D_Client.Data;
-using iC3D_Client.View.Shared;
 
 namespace iC3D_Client.View.Login
 {

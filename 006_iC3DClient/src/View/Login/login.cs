@@ -9,9 +9,7 @@ using System.Web.ClientServices.Providers;
 using LorveVio.SharedComponent.Profile;
 using iC3D_Client.Properties;
 using log4net;
-using LorveVio.SharedComponent.UtilDialog;
 using Alvavel.Libs.Utilities;
-using Alvavel.Libs.SceneFileManager.Security;
 
 namespace iC3D_Client.View.Login
 {
