@@ -19,6 +19,8 @@ using LorveVio.SharedComponent;
 using LorveVio.SharedComponent.View;
 using LorveVio.SharedComponent.ViewModel;
 
+[assembly: log4net.Config.XmlConfigurator(Watch = true)]
+
 namespace BelreRel
 {
     /// <summary>
@@ -60,7 +62,7 @@ namespace BelreRel
 
             ServicePointManager.DefaultConnectionLimit = int.MaxValue;
 
-            LorveVio.Control.ContentRepository.Utility.CreateRepository();
+            AlvavelExperience.Control.ContentRepository.Utility.CreateRepository();
 
             this.Exit += new ExitEventHandler(App_Exit);
         }

@@ -4,7 +4,9 @@ namespace Eon.Services.ExperienceServices.CreatorServices
 {
     public enum FileFormat
     {
-        EOS
+        EOS,
+        /// <summary>An application package (a zip).</summary>
+        APPLICATION
     }
 
     public enum ColiseumType

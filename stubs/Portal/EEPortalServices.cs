@@ -1,6 +1,7 @@
 // STAND-IN for the web portal's services (sign-in and content). It is not the portal: users
 // come from users.xml beside the program, content from the folder named by the ContentFolder
-// setting, which lists its content in contents.xml. It grants no licence feature bits.
+// setting, which lists its content in contents.xml. It grants no licence feature bits and, as the
+// licence server, accepts no licence key.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -85,6 +86,14 @@ namespace Eon.Services.ExperienceServices
                     contents.Save(Path.Combine(ContentFolder, "contents.xml"));
                 }
             }
+        }
+
+        /// <summary>
+        /// The licence server: it refuses every key, so no licence is ever granted.
+        /// </summary>
+        public static bool ActivateLicense(int userID, int applicationID, string licenseKey)
+        {
+            return false;
         }
 
         private static string ContentFolder

@@ -253,7 +253,8 @@ namespace BelreRel.View
 
         private void LoadViewPoint(object sender, ObjectItemRoutedEventArgs e)
         {
-           // The clicked gallery item is not passed on, and the command receives null.
+           // The clicked gallery item becomes the selected viewpoint, which the command loads.
+           _MainWindowViewModel.SelectedViewpoint = e.Item as LorveVio.SharedComponent.Model.Viewpoint;
            _MainWindowViewModel.LoadViewpointCommandExecute(null);
         }
 
@@ -315,7 +316,7 @@ namespace BelreRel.View
             {
                 // Above/below engine settings are reverted before the new control is created.
                 DisableAboveBelowSetting();
-                SwitchToMode(StereoMode.QuadBuffer);
+                SwitchToMode(StereoMode.QUADBuffer);
             }
         }
 
@@ -384,7 +385,7 @@ namespace BelreRel.View
             if (LicenseChecked())
             {
                 DisableAboveBelowSetting();
-                SwitchToMode(StereoMode.RowInterleaved);
+                SwitchToMode(StereoMode.INTERLEAVED);
             }
         }
 
@@ -395,14 +396,14 @@ namespace BelreRel.View
                 // Engine settings are enabled before SwitchToMode creates the new control, so that
                 // control starts with them.
                 EnableAboveBelowSetting();
-                SwitchToMode(StereoMode.OverAndUnder);
+                SwitchToMode(StereoMode.ABOVE_BELOW);
             }
         }
 
         private void NoStereoModeSimulationSwitch(object sender, ExecuteRoutedEventArgs e)
         {
             DisableAboveBelowSetting();
-            SwitchToMode(StereoMode.No_Stereo);
+            SwitchToMode(StereoMode.MONO);
         }
 
        

@@ -12,7 +12,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Commands;
 using log4net;
-using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.DocumentManagement;
 using Microsoft.Win32;
 using AxEONXLib2;
@@ -20,14 +19,14 @@ using Eon.Services.ExperienceServices;
 using Eon.Services.ExperienceServices.CreatorServices;
 using ApplicationRepository;
 using LorveVio.SharedComponent;
-using EonExperience.Control.ContentRepository;
+using AlvavelExperience.Control.ContentRepository;
 using LorveVio.SharedComponent.Controller;
 using LoadProtocol = LorveVio.SharedComponent.Globals.LoadProtocol;
 using NavMode = LorveVio.SharedComponent.Globals.NavMode;
 using LorveVio.SharedComponent.Model;
 using LorveVio.SharedComponent.View;
 using LorveVio.SharedComponent.ViewModel;
-using EonExperienceProductUpdater;
+using EonExperience.ProductUpdater;
 using BelreRel.View;
 using BelreRel.Model;
 using Newtonsoft.Json.Linq;
@@ -432,7 +431,7 @@ namespace BelreRel.ViewModel
             // The controller receives the control by reference, and it raises all the events
             // subscribed below.
             eonXControl = eonx;
-            eonXControl.PrototypebaseURL = EonExperience.Control.ContentRepository.Configurations.PrototypesPath;
+            eonXControl.PrototypebaseURL = AlvavelExperience.Control.ContentRepository.Configurations.PrototypesPath;
 
             _EonController = new EonExperienceController(ref eonXControl);
 
@@ -511,6 +510,12 @@ namespace BelreRel.ViewModel
                 }
 
                 if (loadreadonlywikihandler != null)
+                {
+                    _EonController.LoadReadOnlyWiki -= loadreadonlywikihandler;
+                    loadreadonlywikihandler = null;
+                }
+
+                if (loadreadonlyqwikihandler != null)
                 {
                     _EonController.LoadReadOnlyQWiki -= loadreadonlyqwikihandler;
                     loadreadonlyqwikihandler = null;
@@ -634,7 +639,7 @@ namespace BelreRel.ViewModel
                     _IsEonXRunning = false;
                 }
                 eonXControl.SimulationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Resources\EonPrototypeViewer.edz");
-                eonXControl.PrototypebaseURL = Path.Combine(EonExperience.Control.ContentRepository.Configurations.PrototypesPath);
+                eonXControl.PrototypebaseURL = Path.Combine(AlvavelExperience.Control.ContentRepository.Configurations.PrototypesPath);
                 // The handler removes itself when it runs, so each prototype open delivers its
                 // file name exactly once.
                 eonXControl.OnStartComplete += eonXControl_OnStartComplete;
@@ -721,7 +726,7 @@ namespace BelreRel.ViewModel
                     // happens and the result stays an empty string.
                     if (content != null && content.ColiseumType == ColiseumType.EONCOLISEUM)
                     {
-                        EONColiseum.UI.SharedComponent.Utilities.SceneUtils.DownloadScene(content, out _SceneFilename);
+                        LorveVio.SharedComponent.Utilities.SceneUtils.DownloadScene(content, out _SceneFilename);
                     }
 
                     e.Result = _SceneFilename;
@@ -1009,7 +1014,7 @@ namespace BelreRel.ViewModel
                 EonContent content = EEPortalServices.GetContent(_sceneid, Eon.Services.ExperienceServices.CreatorServices.FileFormat.EOS);
                 if (content != null && content.ColiseumType == ColiseumType.EONCOLISEUM)
                 {
-                    EONColiseum.UI.SharedComponent.Utilities.SceneUtils.DownloadScene(content, out _SceneFilename);
+                    LorveVio.SharedComponent.Utilities.SceneUtils.DownloadScene(content, out _SceneFilename);
                 }
                 e.Result = _SceneFilename;
             };
@@ -1508,6 +1513,15 @@ namespace BelreRel.ViewModel
             }
         }
 
+
+        /// <summary>
+        /// The player tab's hidden browser starts on a blank page, so the browser engine is loaded
+        /// before the first web page the player shows.
+        /// </summary>
+        public void InitializeHiddenBrowser(WebBrowser web)
+        {
+            web.Navigate("about:blank");
+        }
 
         public void InitializeEXPWebBrowser(WebBrowser web)
         {
