@@ -1,4 +1,6 @@
+using Alvavel.Libs.Utilities;
 using BelreRel.Model;
+using LorveVio.SharedComponent.Profile;
 using Xunit;
 
 namespace FrontEnd.Tests
@@ -22,6 +24,23 @@ namespace FrontEnd.Tests
             profile.Logout();
             Assert.False(profile.IsAuthenticated);
             Assert.Equal(string.Empty, BelreRel.Properties.Settings.Default.CacheUserName);
+        }
+
+        private class CachingProfile : UserProfile
+        {
+            public string Cache(string text)
+            {
+                return SymmetricEncryption.Encrypt(text, passPhraseKey, saltValueKey, hashAlgorithmKey, passwordIterationsKey, initialVectorKey, 256);
+            }
+
+            public override void Logout() { }
+        }
+
+        [Fact]
+        public void RememberedPasswordDecryptsWithTheLoginDialogsKeys()
+        {
+            string cached = new CachingProfile().Cache("pw");
+            Assert.Equal("pw", SymmetricEncryption.Decrypt(cached, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "IV-PLACEHOLDER16", 256));
         }
     }
 }
