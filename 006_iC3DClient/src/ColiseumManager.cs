@@ -212,6 +212,8 @@ namespace iC3D_Client
                 //update the network connections
                 
                 mw.SwitchToMeetingMode();
+                // The meeting window is up, so closing it now ends the program.
+                Application.Current.ShutdownMode = ShutdownMode.OnLastWindowClose;
             }
             catch (Exception ex)
             {
@@ -287,6 +289,9 @@ namespace iC3D_Client
         /// </summary>
         public void MeetNow(int UserID, int contentID)
         {
+            // No window stays open between the dialogs of Meet Now, so the program ends only on an
+            // explicit Shutdown until the meeting window is up.
+            Application.Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
             PlanLoadingWindow loaderwindow = new PlanLoadingWindow();
             loaderwindow.Topmost = true;
             loaderwindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;

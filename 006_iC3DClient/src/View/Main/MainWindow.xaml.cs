@@ -53,6 +53,7 @@ namespace iC3D_Client.View.Main
             _EonController.PresenterChanged += (sender, presenter) => StatusText.Text = presenter + " is presenting";
             _EonController.CameraSharingForced += (sender, force) => _EonController.FollowPresenter(force);
             eonx.SimulationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.MeetingSimulationFile);
+            eonx.PrototypebaseURL = AlvavelExperience.Control.ContentRepository.Configurations.PrototypesPath;
             eonx.Start2(0);
 
             EvoVoIP voip = new EvoVoIPClass();

@@ -169,6 +169,8 @@ namespace iC3D_Client.View.Startup.Attendee {
             if (info.VoipServerInformation.ChannelOperatorPassword != null)
                 m.VoIPChannelOpPassword = info.VoipServerInformation.ChannelOperatorPassword.Trim();
             _currentsession.ServerInformation = m;
+            _currentsession.SceneInformation.SceneSourceURL = info.ContentURL;
+            _currentsession.SceneInformation.SceneID = info.ContentID;
 
             Data.MeetingRoomInformation roominfo = new Data.MeetingRoomInformation(new System.Xml.XmlDocument());
             Data.ColiseumUserProfile.GetUserProfile.GetCurrentSession().RoomInformation = roominfo;
