@@ -24,5 +24,10 @@ namespace LorveVio.SharedComponent.View
                 Close();
             }
         }
+
+        private void Close_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }

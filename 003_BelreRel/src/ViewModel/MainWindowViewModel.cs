@@ -280,7 +280,8 @@ namespace BelreRel.ViewModel
             autoupdate.ProductUpdateChecksumURL = BelreRel.Properties.Settings.Default.UpdateChecksumURL;
 
             autoupdate.SaveAutomaticCheck += new AutomaticUpdater.SaveAutomaticCheckHandler((bool autocheckatstartup) => { 
-                BelreRel.Properties.Settings.Default.CheckForUpdateStartUp = autocheckatstartup; });
+                BelreRel.Properties.Settings.Default.CheckForUpdateStartUp = autocheckatstartup;
+                BelreRel.Properties.Settings.Default.Save(); });
 
             // The installer is started and then the player shuts itself down, so the installer
             // runs with the player closed.
