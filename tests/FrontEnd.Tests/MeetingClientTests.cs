@@ -102,13 +102,19 @@ namespace FrontEnd.Tests
             Assert.True(File.Exists(scene.scenexmlfile));
             Assert.NotNull(scene.viewpointcollection);
             Assert.NotNull(scene.stereo);
-            Assert.Single(scene.objectstoloadimmediately);
-            Assert.Single(scene.objectstodownload);
+            // The loader adds the downloaded object to the ready ones as soon as it has it.
+            Assert.Equal("1", ((XmlElement)scene.objectstoloadimmediately[0]).GetAttribute("id"));
+            Assert.Equal("2", ((XmlElement)Assert.Single(scene.objectstodownload)).GetAttribute("id"));
 
+            // The model goes in the batch when its download is already done, else on its own.
             scene.contentloader.LoadInitialObjects();
             scene.contentloader.LoadNextObject();
-            Assert.True(Support.Until(() => engine.SentEvents.Count == 2));
-            Assert.StartsWith("AddObjectWhileLoadingScene=", engine.SentEvents[1]);
+            scene.contentloader.LoadNextObject();
+            Assert.True(scene.contentloader.loadedallobjects);
+            Assert.False(scene.contentloader.someobjectnotdownloaded);
+            Assert.Equal("model", File.ReadAllText(Path.Combine(Configurations.PrototypesPath, model)));
+            Assert.True(Support.Until(() => engine.SentEvents.Count > 0));
+            Assert.StartsWith("BatchLoadObjects=", engine.SentEvents[0]);
             File.Delete(Path.Combine(Configurations.PrototypesPath, model));
 
             var unreachable = new SceneInformation { SceneSourceURL = new Uri(Path.Combine(_temp, "none.eos")).AbsoluteUri };
