@@ -331,7 +331,15 @@ namespace iC3D_Client
                 {
                     if (new_meetingsucess.DialogResult.Value)
                     {
-                        StartMeeting(meetingid, UserID);
+                        try
+                        {
+                            StartMeeting(meetingid, UserID);
+                        }
+                        catch (Exception)
+                        {
+                            MessageBox.Show("Unable to start the meeting! Please try again later", "Start Meeting Fail", MessageBoxButton.OK, MessageBoxImage.Warning);
+                            Application.Current.Shutdown();
+                        }
                     }
                     else
                     {

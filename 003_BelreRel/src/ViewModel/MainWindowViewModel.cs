@@ -646,6 +646,7 @@ namespace BelreRel.ViewModel
                 eonXControl.OnStartComplete += eonXControl_OnStartComplete;
                 eonXControl.Start2(0);
                 _IsEonXRunning = true; 
+                CurrentRunningMode = RunningMode.NOT_DEFINE;
                 #endregion
             }
             else
@@ -993,10 +994,6 @@ namespace BelreRel.ViewModel
                 _EonController.SendEventToEon("IsQwikiEnabled=" + (base.InternetExplorerVersion.Major >= 9).ToString());
                 _EonController.LockPlan();
                 _EonController.BelreRelMode();
-
-                // This picks up a scene file passed on the command line once the scene simulation
-                // is ready to receive it.
-                LoadSceneFromCommandLine();
             }
             else if ((_CurrentRunningMode == RunningMode.APPLICATION) && (_currentapplication != null))
             {
@@ -1062,27 +1059,6 @@ namespace BelreRel.ViewModel
             }
         }
         
-        private void LoadSceneFromCommandLine()
-        {
-            string[] commandline_args = Environment.GetCommandLineArgs();
-
-            if (commandline_args.GetLength(0) > 1)
-            {
-                string arg = commandline_args[1];
-                LoadProtocol loadargument = Globals.CheckArgument(arg);
-                // Only a plain file argument is handled here. Custom protocol arguments go through
-                // OpenSceneCustomURL instead.
-                if (loadargument != LoadProtocol.FILE)
-                    return;
-                
-                ShowPlanLoadingWindow();
-
-                string commandlinearg = arg.Replace(@"\\", @"\");
-                StartOpenningScene(commandlinearg);
-            }
-            
-        }
-
         void SystemEvents_DisplaySettingsChanged(object sender, EventArgs args)
         {
             _EonController.SendPrimaryScreenSize(System.Windows.SystemParameters.PrimaryScreenWidth, System.Windows.SystemParameters.PrimaryScreenHeight);

@@ -277,7 +277,7 @@ namespace iC3D_Client.Controller
                 if (!isconnected)
                 {
                     log.Warn("MultiUser server: Connection Fail!!!");
-                    // _NoOfTries is reset to 0 only on a successful connect, and the tick handler
+                    // _NoOfTries is reset to 0 by Connect and on a successful connect, and the tick handler
                     // stops the timer once the count reaches _MaxRetries, so this branch is
                     // normally taken while the count is between 0 and _MaxRetries.
                     if (_NoOfTries <= _MaxRetries)
@@ -599,6 +599,8 @@ namespace iC3D_Client.Controller
                 throw new Exception("Invalid session is passed in to Connect function");
             }
             log.Debug("Connecting to MultiUser server ...");
+            // A new Connect starts a new round of tries.
+            _NoOfTries = 0;
 
             string connectcmd = "NetworkManager=set"
 + "#RemoteHost=" + sessioninfo.ServerInformation.MultiuserIP
