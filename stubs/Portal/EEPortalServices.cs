@@ -3,6 +3,7 @@
 // setting, which lists its content in contents.xml. It grants no licence feature bits and, as the
 // licence server, accepts no licence key.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.ServiceModel;
@@ -67,6 +68,26 @@ namespace Eon.Services.ExperienceServices
             content.ContentURL = new Uri(Path.Combine(ContentFolder, entry.GetAttribute("file"))).AbsoluteUri;
             content.ColiseumType = (ColiseumType)Enum.Parse(typeof(ColiseumType), entry.GetAttribute("type"));
             return content;
+        }
+
+        /// <summary>
+        /// Every content of that format listed in contents.xml.
+        /// </summary>
+        public static List<EonContent> GetContents(FileFormat format)
+        {
+            List<EonContent> found = new List<EonContent>();
+            XmlDocument contents = LoadContents();
+            if (contents.DocumentElement != null)
+            {
+                foreach (XmlElement entry in contents.DocumentElement.SelectNodes("content"))
+                {
+                    if (entry.GetAttribute("format") == format.ToString())
+                    {
+                        found.Add(GetContent(int.Parse(entry.GetAttribute("id")), format));
+                    }
+                }
+            }
+            return found;
         }
 
         /// <summary>
