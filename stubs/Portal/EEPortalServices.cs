@@ -58,16 +58,7 @@ namespace Eon.Services.ExperienceServices
         public static EonContent GetContent(int contentID, FileFormat format)
         {
             XmlElement entry = FindContent(LoadContents(), contentID, format.ToString());
-            if (entry == null)
-            {
-                return null;
-            }
-            EonContent content = new EonContent();
-            content.ContentID = contentID;
-            content.Name = entry.GetAttribute("name");
-            content.ContentURL = new Uri(Path.Combine(ContentFolder, entry.GetAttribute("file"))).AbsoluteUri;
-            content.ColiseumType = (ColiseumType)Enum.Parse(typeof(ColiseumType), entry.GetAttribute("type"));
-            return content;
+            return entry == null ? null : ToContent(entry);
         }
 
         /// <summary>
@@ -83,7 +74,7 @@ namespace Eon.Services.ExperienceServices
                 {
                     if (entry.GetAttribute("format") == format.ToString())
                     {
-                        found.Add(GetContent(int.Parse(entry.GetAttribute("id")), format));
+                        found.Add(ToContent(entry));
                     }
                 }
             }
@@ -131,6 +122,16 @@ namespace Eon.Services.ExperienceServices
                 contents.Load(path);
             }
             return contents;
+        }
+
+        private static EonContent ToContent(XmlElement entry)
+        {
+            EonContent content = new EonContent();
+            content.ContentID = int.Parse(entry.GetAttribute("id"));
+            content.Name = entry.GetAttribute("name");
+            content.ContentURL = new Uri(Path.Combine(ContentFolder, entry.GetAttribute("file"))).AbsoluteUri;
+            content.ColiseumType = (ColiseumType)Enum.Parse(typeof(ColiseumType), entry.GetAttribute("type"));
+            return content;
         }
 
         private static XmlElement FindContent(XmlDocument contents, int contentID, string format)
