@@ -47,7 +47,7 @@ namespace FrontEnd.Tests
         }
 
         [Fact]
-        public void TimeoutMovesOnToTheNextEventInBothModes()
+        public void TimeoutSendsAnAtLeastOnceEventOnceMoreButMovesOnFromAnAtMostOnceOne()
         {
             var engine = new AxControl2 { AutoAcknowledge = false };
             var queue = new EONEventStateMachine(ref engine);
@@ -55,15 +55,15 @@ namespace FrontEnd.Tests
 
             queue.SendEventToEon("AtLeastOnce=1", true);
             queue.SendEventToEon("AtMostOnce=1", false);
-            queue.SendEventToEon("Last=1");
             Assert.True(Support.Until(() => engine.SentEvents.Count == 1));
             Thread.Sleep(700);
             Assert.Single(engine.SentEvents);
 
-            // Neither timed-out event is sent again: each timeout sends the next one.
+            // The first timeout sends the at-least-once event again, the second sends the next
+            // one, and the at-most-once event's own timeout sends nothing more.
             Assert.True(Support.Until(() => engine.SentEvents.Count == 3, 3000));
             Thread.Sleep(1300);
-            Assert.Equal(new[] { "AtLeastOnce=1", "AtMostOnce=1", "Last=1" }, engine.SentEvents);
+            Assert.Equal(new[] { "AtLeastOnce=1", "AtLeastOnce=1", "AtMostOnce=1" }, engine.SentEvents);
         }
     }
 }

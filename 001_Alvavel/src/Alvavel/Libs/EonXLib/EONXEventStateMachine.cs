@@ -13,7 +13,7 @@ namespace Alvavel.Libs.EonXLib
 {
     public class EONEventStateMachine
     {
-        private const int MAXTRY = 0;
+        private const int MAXTRY = 1;
         private AxControl2 _EonxControl;
         private Queue<EonEvent> _EonQueue;
         private bool _IsWaitingForReply = false;
@@ -121,7 +121,7 @@ namespace Alvavel.Libs.EonXLib
             }
             catch { }
             EonEvent oEvent = new EonEvent(eventValue);
-            _EonQueue.Enqueue(oEvent);
+            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
 
             // Before startup the event only waits in the queue.
             if (_IsReady)
@@ -149,7 +149,7 @@ namespace Alvavel.Libs.EonXLib
                 oEvent = new EonEvent(eventValue, SENDMODE.AT_MOST_ONE);
             }
 
-            _EonQueue.Enqueue(oEvent);
+            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
             if (_IsReady)
             {
                 _sendtimer.Start();
@@ -164,7 +164,7 @@ namespace Alvavel.Libs.EonXLib
             }
             catch { }
             EonEvent oEvent = new EonEvent(eventValueStr);
-            _EonQueue.Enqueue(oEvent);
+            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
 
             if (_IsReady)
             {
@@ -189,7 +189,7 @@ namespace Alvavel.Libs.EonXLib
                 oEvent = new EonEvent(eventValueStr, SENDMODE.AT_MOST_ONE);
             }
 
-            _EonQueue.Enqueue(oEvent);
+            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
             if (_IsReady)
             {
                 _sendtimer.Start();
@@ -212,11 +212,12 @@ namespace Alvavel.Libs.EonXLib
                         if (_isSignalFromTimer)
                         {
                             // On timeout, the next event is dequeued if there is no current event,
-                            // the current one is at-most-once, or its try count is still 0.
-                            // Otherwise the current event is sent again and its try count goes up.
+                            // the current one is at-most-once, or it has been sent again MAXTRY
+                            // times. Otherwise the current event is sent again and its try count
+                            // goes up.
                             if (_currentEvent == null ||
                                 _currentEvent.Mode == SENDMODE.AT_MOST_ONE ||
-                                (_currentEvent.Mode == SENDMODE.AT_LEAST_ONE && _currentTry == 0))
+                                (_currentEvent.Mode == SENDMODE.AT_LEAST_ONE && _currentTry >= MAXTRY))
                             {
                                 _currentTry = 0;
                                 // Dequeue throws InvalidOperationException on an empty queue. That
@@ -237,8 +238,8 @@ namespace Alvavel.Libs.EonXLib
                         log.Debug("Send event to EON: " + _currentEvent.EventString.ToString());
                         object o = _currentEvent.EventString;
                         _EonxControl.SendEvent("WEBEvents", ref o);
-                        // This is set only after SendEvent returns. If SendEvent throws, the flag
-                        // stays false and no timeout starts, so the next trigger sends again.
+                        // This is set only after SendEvent returns. A send that throws is handled
+                        // below as one that got no acknowledgement.
                         _IsWaitingForReply = true;
                         log.Debug("Event Sent!");
                         // The timeout restarts for every send. Either the acknowledgement or the
@@ -253,6 +254,9 @@ namespace Alvavel.Libs.EonXLib
                     {
                         //Log Error
                         log.Error("Get issue when send event to EON", ex);
+                        // The timeout then applies the retry rules and moves the queue on.
+                        _IsWaitingForReply = true;
+                        _timeouttimer.Start();
                     }
                 }
                 else
