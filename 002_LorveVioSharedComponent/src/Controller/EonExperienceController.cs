@@ -66,6 +66,7 @@ namespace LorveVio.SharedComponent.Controller
         /// Replaced with a new loader each time an .eos scene passes the version check.
         /// </summary>
         private AlvavelContentLoader eonloader;
+        private object eonloaderlock = new object();
 
         //Flag if the Eon Simulation is loaded
         protected bool _IsSimulationLoaded = false;
@@ -567,7 +568,9 @@ namespace LorveVio.SharedComponent.Controller
 
         private void dowork()
         {
-            // Does nothing when no scene is loading or all objects are already in.
+            // Does nothing when no scene is loading or all objects are already in. Workers take
+            // their turns, so each loads the next object and only one finishes the scene.
+            lock (eonloaderlock)
             if ((eonloader != null) && (!eonloader.loadedallobjects))
             {
                 eonloader.LoadNextObject();
@@ -685,6 +688,9 @@ namespace LorveVio.SharedComponent.Controller
                             // viewer reports PlanLoaded. Each Prepare event is skipped if the
                             // scene source file does not exist.
                             eonloader = new AlvavelContentLoader(this._EonEventSender, protototypesloadimmediately, protototypesdelayedload);
+                            // Each scene's workers take their own turns, so a worker still waiting
+                            // on the previous scene's loader does not hold up this one.
+                            eonloaderlock = new object();
                             eonloader.StartDownloadContent();
                             this._IsPlanLoaded = false;
                             this.SendPrepareLoadSceneEvent(_EOSInformation.SceneMetadata.Source);
