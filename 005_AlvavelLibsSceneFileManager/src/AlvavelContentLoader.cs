@@ -55,8 +55,8 @@ namespace Alvavel.Libs.SceneFileManager
 
         #region constructor
         /// <summary>
-        /// Either list may be null. totalnumobjects counts both, and it is the target that
-        /// objectposition must reach before loading counts as finished.
+        /// Either list may be null; a null ready list starts empty. totalnumobjects counts both,
+        /// and it is the target that objectposition must reach before loading counts as finished.
         /// </summary>
         public AlvavelContentLoader(ALVAVELEventStateMachine _ex, List<XmlNode> objectstoloadimmediately, List<XmlNode> objectstodownload)
         {
@@ -66,7 +66,7 @@ namespace Alvavel.Libs.SceneFileManager
             if (objectstodownload != null)
                 totalnumobjects += objectstodownload.Count;
             this.objectstodownload = objectstodownload;
-            this.objectstoloadimmediately = objectstoloadimmediately;
+            this.objectstoloadimmediately = objectstoloadimmediately ?? new List<XmlNode>();
         }
         #endregion
 
@@ -128,7 +128,7 @@ namespace Alvavel.Libs.SceneFileManager
                 _sourceUrlHash[request.SourceURLPath] = request;
 
                 // An old copy is deleted so the checksum check runs on a fresh download. If
-                // deletion fails, that request is not downloaded.
+                // deletion fails, that request is not downloaded and counts as failed.
                 if (File.Exists(request.DestinationPath))
                 {
                     try
@@ -138,6 +138,7 @@ namespace Alvavel.Libs.SceneFileManager
                     catch (Exception ex)
                     {
                         log.Error("An exception is thrown when attempting to delete existing file before (re)download the file from the server.", ex);
+                        OnDownloadFailed(request);
                         continue;
                     }
                 }
@@ -155,6 +156,7 @@ namespace Alvavel.Libs.SceneFileManager
         private void DownloadFileCompleted(object sender, AsyncCompletedEventArgs args)
         {
             string sourceUrl = args.UserState.ToString();
+            ((WebClient)sender).Dispose();
             lock (locker)
             {
                 ContentDownloadRequest request = _sourceUrlHash[sourceUrl] as ContentDownloadRequest;
@@ -455,15 +457,16 @@ namespace Alvavel.Libs.SceneFileManager
                         return;
                     }
 
-                    localnode = objectstoloadimmediately[objectposition];
+                    lock (locker) localnode = objectstoloadimmediately[objectposition];
 
                     ValidateNode(localnode);
 
                     path = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName() + ".xml";
                     
-                    XmlWriter writer = XmlWriter.Create(path);
-                    localnode.WriteTo(writer);
-                    writer.Close();
+                    using (XmlWriter writer = XmlWriter.Create(path))
+                    {
+                        localnode.WriteTo(writer);
+                    }
 
                     pathprevtempfile = path;    // this is so that we can delete in the future, we can not delete right after we send to alvavel for this TEMPORARY FILE
 

@@ -162,6 +162,24 @@ namespace FrontEnd.Tests
         }
 
         [Fact]
+        public void LoaderGivenNoReadyListStillLoadsItsDownloads()
+        {
+            Load("<scene><prototype id='1'>" + Eop(Serve("lamp.eop", Encoding.ASCII.GetBytes("lamp model"))) + "</prototype></scene>");
+
+            var engine = new AxControl2();
+            var loader = new AlvavelContentLoader(new EONEventStateMachine(ref engine), null, _later);
+            engine.Start2(0);
+            SynchronizationContext.SetSynchronizationContext(null);
+            loader.StartDownloadContent();
+            loader.LoadInitialObjects();
+            loader.LoadNextObject();
+            Assert.True(Support.Until(() => engine.SentEvents.Count == 1));
+            Assert.StartsWith("AddObjectWhileLoadingScene=", engine.SentEvents[0]);
+            loader.LoadNextObject();
+            Assert.True(loader.loadedallobjects);
+        }
+
+        [Fact]
         public void SceneWithAllContentOnDiskGoesWholeAsTheBatchWithItsMediaMadeLocal()
         {
             File.WriteAllText(Path.Combine(Configurations.PrototypesPath, _p + "ready.eop"), "model");
