@@ -122,6 +122,7 @@ namespace BelreRel
                         if (!Globals.extractEonApplicationDownload(iarg, out meetingidfromcp, out eondownloadappid))
                         {
                             System.Windows.MessageBox.Show("Unable to download EON application, terminating BelreRel!", "Invalid Custom URL", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                            Shutdown();
                             return;
                         }
 

@@ -65,6 +65,7 @@ namespace BelreRel
             if (e.Error != null)
             {
                 log.Error("Exception when logging in", e.Error);
+                MessageBox.Show("Unable to log in. Please check your connection and try again.", "Authentication error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -106,25 +107,25 @@ namespace BelreRel
 
         private void Facebookbt_Click(object sender, ExecuteRoutedEventArgs e)
         {
-            string urlCall = "http://www.playerportal.example/Login/facebook-login.aspx?firstrequest=true";
+            string urlCall = "https://www.playerportal.example/Login/facebook-login.aspx?firstrequest=true";
             SocialMediaLogin(urlCall);
         }
 
         private void Googlebt_Click(object sender, ExecuteRoutedEventArgs e)
         {
-            string urlCall = "http://www.playerportal.example/Login/google-login.aspx?firstrequest=true";
+            string urlCall = "https://www.playerportal.example/Login/google-login.aspx?firstrequest=true";
             SocialMediaLogin(urlCall);
         }
 
         private void Linkedinbt_Click(object sender, ExecuteRoutedEventArgs e)
         {
-            string urlCall = "http://www.playerportal.example/Login/linkedin-login.aspx?firstrequest=true";
+            string urlCall = "https://www.playerportal.example/Login/linkedin-login.aspx?firstrequest=true";
             SocialMediaLogin(urlCall);
         }
 
         private void Twitterbt_Click(object sender, ExecuteRoutedEventArgs e)
         {
-            string urlCall = "http://www.playerportal.example/Login/twitter-login.aspx?firstrequest=true";
+            string urlCall = "https://www.playerportal.example/Login/twitter-login.aspx?firstrequest=true";
             SocialMediaLogin(urlCall);
         }
 
@@ -182,6 +183,7 @@ namespace BelreRel
                     if (e.Error != null)
                     {
                         log.Error("Exception during authentication", e.Error);
+                        MessageBox.Show("Unable to log in. Please check your connection and try again.", "Authentication error", MessageBoxButton.OK, MessageBoxImage.Error);
                         return;
                     }
                     

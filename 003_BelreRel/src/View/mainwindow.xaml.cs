@@ -145,8 +145,16 @@ namespace BelreRel.View
                 XmlDocument document = new XmlDocument();
                 // With no resolver, external DTDs and entities in the file are not fetched.
                 document.XmlResolver = null;
-                document.Load(ApplicationDataDir);
-                recentDocManager.Deserialize(document.OuterXml);
+                try
+                {
+                    document.Load(ApplicationDataDir);
+                    recentDocManager.Deserialize(document.OuterXml);
+                }
+                catch (XmlException ex)
+                {
+                    // A damaged list is left out; the next save replaces it.
+                    log.Debug("Exception occurred when loading the recent documents", ex);
+                }
             }
         }
 

@@ -358,8 +358,8 @@ namespace BelreRel.ViewModel
             LocalApplicationList.ValidateLicenseCache();
             BackgroundWorker bw = new BackgroundWorker();
             bw.DoWork += delegate(object sender, DoWorkEventArgs e) { e.Result = ApplicationRepositoryFactory.GetApplicationManager().LoadApplications(); };
-            // On a load error the list simply stays empty and nothing is reported. On success,
-            // update checks start only after the collection is filled.
+            // On a load error the list stays empty and the error is logged. On success, update
+            // checks start only after the collection is filled.
             bw.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
                 if (e.Error == null)
@@ -367,6 +367,10 @@ namespace BelreRel.ViewModel
                     List<LocalApplicationInfor> localapps = e.Result as List<LocalApplicationInfor>;
                     LocalApplicationList.InitializeEonApplicationCollection(localapps);
                     LocalApplicationList.GetEONApplicationUpdates();
+                }
+                else
+                {
+                    log.Error("Unable to load the installed applications", e.Error);
                 }
             };
 
@@ -548,6 +552,7 @@ namespace BelreRel.ViewModel
                     _EonController.NavigationModeChanged -= navigationModeHandler;
                     navigationModeHandler = null;
                 }
+                Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
                 _EonController.Dispose();
                 _EonController = null;     
             }
@@ -613,8 +618,9 @@ namespace BelreRel.ViewModel
 
         public void OpenFileFromFilename(string filename)
         {
-            // Doubled backslashes are collapsed, for example "C:\\a\\b.eos" becomes "C:\a\b.eos".
-            string fullpath = filename.Replace(@"\\", @"\");
+            // Doubled backslashes are collapsed, for example "C:\\a\\b.eos" becomes "C:\a\b.eos";
+            // a network path keeps the two that begin it.
+            string fullpath = filename.StartsWith(@"\\") ? @"\\" + filename.TrimStart('\\').Replace(@"\\", @"\") : filename.Replace(@"\\", @"\");
             // Extensions are matched exactly and case-sensitively. Simulation files run directly
             // with the running mode left undefined.
             if (Path.GetExtension(fullpath) == ".eoz" || Path.GetExtension(fullpath) == ".edz")
@@ -895,7 +901,7 @@ namespace BelreRel.ViewModel
             {
                 // Save Document
                 string filename = dlg.FileName;
-                string fullpath = filename.Replace(@"\\", @"\");
+                string fullpath = filename.StartsWith(@"\\") ? @"\\" + filename.TrimStart('\\').Replace(@"\\", @"\") : filename.Replace(@"\\", @"\");
                 log.Debug("Save screen grab to " + fullpath);
                 // Only .png paths are saved. Any other chosen name is ignored without a message.
                 if (fullpath.EndsWith(@".png"))
@@ -990,6 +996,7 @@ namespace BelreRel.ViewModel
             if (_CurrentRunningMode == RunningMode.SCENE)
             {
                 _EonController.SendPrimaryScreenSize(SystemParameters.PrimaryScreenWidth, SystemParameters.PrimaryScreenHeight);
+                Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
                 Microsoft.Win32.SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged;
                 _EonController.SendEventToEon("IsQwikiEnabled=" + (base.InternetExplorerVersion.Major >= 9).ToString());
                 _EonController.LockPlan();
@@ -1153,13 +1160,13 @@ namespace BelreRel.ViewModel
             }
             if (!ForceLogin())
             {
-                // Only callers that pass true end the player when the login fails. The web store
-                // passes false.
+                // Without a login nothing is downloaded. Only callers that pass true also end the
+                // player. The web store passes false.
                 if (ShutdownPlayerIfNotAuthenticated)
                 {
                     Application.Current.Shutdown();
-                    return;
                 }
+                return;
             }
 
             if (!LocalApplicationList.DownloadandInstallEonApplication(ExperiencePlayerUserProfile.Instance.UserID, applicationid))
