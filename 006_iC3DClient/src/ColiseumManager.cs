@@ -48,7 +48,7 @@ namespace iC3D_Client
                 iC3D_Client.ColiseumServices.ColiseumMeeting cmeeting = new iC3D_Client.ColiseumServices.ColiseumMeeting();
                 cmeeting.ContentID = contentID;
                 cmeeting.StartTime = DateTime.Now;
-                cmeeting.IsRecurringMeeting = true;       
+                cmeeting.IsRecurringMeeting = false;
                 cmeeting.Subject = "Meet Now";
                 cmeeting.UserID = UserID;
                 cmeeting.EndTime = System.DateTime.Now;
@@ -99,11 +99,13 @@ namespace iC3D_Client
             {
                 // The fault detail carries the server's own message text.
                 log.Error(ex.Detail.ErrorMessage);
+                svc.Abort();
             }
             catch (System.Exception ex)
             {
                 //log my exception here first
                 log.Error("Unknown exception when generating meeting url",ex);
+                svc.Abort();
             }
             return null;
         }

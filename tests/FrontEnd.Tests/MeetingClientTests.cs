@@ -38,6 +38,9 @@ namespace FrontEnd.Tests
             builder.AddApplicationList(new List<string> { "http://127.0.0.1/b.eop", "http://127.0.0.1/c.eop" });
             builder.AddVideoList(new List<MeetingContentItem> { new MeetingContentItem("http://127.0.0.1/v.eop", "http://127.0.0.1/v.png") });
             builder.AddPresentation("http://127.0.0.1/slides.zip");
+            // The expected count is reached with no handler for Finished.
+            var items = new ThreadSafeCollection { ExpectedSize = 1 };
+            items.Add(new MeetingContentItem("http://127.0.0.1/v.eop", null));
 
             var room = new MeetingRoomXMLBuilder(builder.ToXml()).ToMeetingRoomObj();
             Assert.Equal("http://127.0.0.1/space.eos", room.SpaceURL);
@@ -67,6 +70,7 @@ namespace FrontEnd.Tests
             Assert.Equal("Bobby", bob.NickName);
             Assert.True(bob.Status.IsPresenter && bob.Status.IsMuted && !bob.Status.IsOrganizer);
             Assert.Equal("PRESENTER#MUTED#RECONNECTING#", bob.Status.ToString());
+            Assert.Equal("ORGANIZER#ACTIVE#", string.Format("{0}", ann.Status));
             Assert.Equal("NOT_ACTIVE#", new MeetingStatus("  ").ToString());
 
             Assert.Same(ann, pool.RemoveUser(1));

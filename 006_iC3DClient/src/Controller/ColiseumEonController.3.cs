@@ -106,7 +106,7 @@ namespace iC3D_Client.Controller
         private void reset_timer_Tick(object sender, EventArgs e)
         {
             _NoOfTries++;
-            if (_NoOfTries == _MaxRetries)
+            if (_NoOfTries >= _MaxRetries)
             {
                 log.Debug("Max retry reached! Give up reconnection");
                 reset_timer.Stop();
@@ -191,6 +191,9 @@ namespace iC3D_Client.Controller
             EonContentLoader eonloader = GetUserProfile.GetCurrentSession().sceneInformation.contentloader;
             List<XmlNode> initialobjects = GetUserProfile.GetCurrentSession().sceneInformation.objectstoloadimmediately;
             List<XmlNode> otherobjects = GetUserProfile.GetCurrentSession().sceneInformation.objectstodownload;
+            // A missing list counts as empty, as it does for the total in SendPrepareLoadSceneEvent.
+            initialobjects = initialobjects ?? new List<XmlNode>();
+            otherobjects = otherobjects ?? new List<XmlNode>();
 
             if (eonloader != null)
             {
@@ -244,8 +247,9 @@ namespace iC3D_Client.Controller
             }
             catch
             {
-                // Have to keep this here for compatibility with EON's Console
-                eventandvalue[1] = _values.Split('=')[1];
+                // Have to keep this here for compatibility with EON's Console: an event without
+                // '=' gets an empty value.
+                eventandvalue = new string[] { _values, string.Empty };
             }
            
 

@@ -73,12 +73,12 @@ namespace iC3D_Client.Controller
                     // A random file name in the temp folder avoids collisions between sessions;
                     // the file is not deleted here.
                     string path = Path.GetTempPath() + Path.GetRandomFileName() + ".xml";
-                    XmlWriter wrt = XmlWriter.Create(path);
-
-                    xmldoc.WriteTo(wrt);
-                    // Close flushes the writer; the engine reads the file only after this, by
-                    // path.
-                    wrt.Close();
+                    // Disposing flushes and closes the writer, also when writing fails; the
+                    // engine reads the file only after this, by path.
+                    using (XmlWriter wrt = XmlWriter.Create(path))
+                    {
+                        xmldoc.WriteTo(wrt);
+                    }
                     tmpviewpointfilepath = path;
                     _EonEventSender.SendEventToEon("PrepareLoadScene=" + tmpviewpointfilepath);
                     // Returns so that only one PrepareLoadScene event is sent; if writing fails,
@@ -106,10 +106,10 @@ namespace iC3D_Client.Controller
         /// <param name="e"></param>
         void reset_timer_Tick(object sender, EventArgs e)
         {
-            // Counts ticks; on the fifth tick (when the count equals _MaxRetries) retrying stops
+            // Counts ticks; on the fifth tick (when the count reaches _MaxRetries) retrying stops
             // without another reconnect, so at most four reconnects are sent from this timer.
             _NoOfTries++;
-            if (_NoOfTries == _MaxRetries)
+            if (_NoOfTries >= _MaxRetries)
             {
                 log.Debug("Max retry reached! Give up reconnection");
                 reset_timer.Stop();
@@ -141,10 +141,10 @@ namespace iC3D_Client.Controller
                     XmlNode xmldoc = stereoxml;
 
                     string path = Path.GetTempPath() + Path.GetRandomFileName() + ".xml";
-                    XmlWriter wrt = XmlWriter.Create(path);
-
-                    xmldoc.WriteTo(wrt);
-                    wrt.Close();
+                    using (XmlWriter wrt = XmlWriter.Create(path))
+                    {
+                        xmldoc.WriteTo(wrt);
+                    }
                     // On failure tmpstere stays null and the event is sent as
                     // "FinishedLoadingAllObjects=" with an empty value.
                     tmpstere = path;
@@ -167,12 +167,14 @@ namespace iC3D_Client.Controller
             t.Start();
 
         }
+        private readonly object _ContentLoaderLock = new object();
         void dowork()
         {
             AlvavelContentLoader _ContentLoader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
 
-            // Each call loads one object. The finished event is sent only on the call where the
-            // loader first reports that all objects are loaded.
+            // Each call loads one object. Workers take their turns, so the finished event is sent
+            // only on the call where the loader first reports that all objects are loaded.
+            lock (_ContentLoaderLock)
             if(_ContentLoader!=null)
             if (_ContentLoader.loadedallobjects != true)
             {
@@ -312,8 +314,8 @@ namespace iC3D_Client.Controller
                     _NoOfTries = 0;
                     reset_timer.Stop();
 
-                    // Unlike the failure branch, _CurrentSession is not checked here; a
-                    // "Connected=true" after Disconnect has cleared it throws.
+                    // A "Connected=true" after Disconnect has cleared the session changes nothing.
+                    if (_CurrentSession == null) return;
                     _CurrentSession.CurrentConnectionState.DoChangeState(ConnectionStateMachine.EONServerStateEvent.EONServerConnected);
 
                     Connected(this);

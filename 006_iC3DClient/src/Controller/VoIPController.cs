@@ -382,6 +382,10 @@ namespace iC3D_Client.Controller {
             }
             _userTree.Dispose();
             if (_CurrentSession.IsOrganizer) {
+                // The organizer is marked first, so that the others take its requests.
+                MeetingStatus status = GetMyStatus();
+                status.IsOrganizer = true;
+                ChangeStatus(0, status);
                 _VoiceRequestState = OrganizerRequestState.RELEASEALL;
                 ReleaseMuteAll();
             }
@@ -607,11 +611,17 @@ namespace iC3D_Client.Controller {
                 return;
             }
 
-            if (szMessage.StartsWith("MUTE")) {
+            // Mute requests count only from the organizer.
+            if ((szMessage.Equals("MUTE") || szMessage.Equals("UNMUTE")) && !GetUser(nUserID).Status.IsOrganizer) {
+                log.Warn("Ignored a mute request from a user who is not the organizer. userid = " + nUserID);
+                return;
+            }
+
+            if (szMessage.Equals("MUTE")) {
                 this.MuteMe(true);
                 MuteRequested();
             }
-            else if (szMessage.StartsWith("UNMUTE")) {
+            else if (szMessage.Equals("UNMUTE")) {
                 this.MuteMe(false);
                 UnmuteRequested();
             }
@@ -629,6 +639,13 @@ namespace iC3D_Client.Controller {
 
             if (nChannelID == voipclient.GetMyChannelID()) {
 
+                // Meeting requests count only from the organizer.
+                if ((szMessage.Equals("END_MEETING") || szMessage.StartsWith("CHANGE_PRESENTER") || szMessage.Equals("MUTE") || szMessage.Equals("UNMUTE"))
+                    && !GetUser(nFromUserID).Status.IsOrganizer) {
+                    log.Warn("Ignored a meeting request from a user who is not the organizer. userid = " + nFromUserID);
+                    return;
+                }
+
                 if (szMessage.Equals("END_MEETING")) {
                     log.Debug("Receive END_MEETING request from Organizer. Start disconnecting now");
                     MeetingEnded();
@@ -645,13 +662,13 @@ namespace iC3D_Client.Controller {
 
                     PresenterChanged(i);
                 }
-                else if (szMessage.StartsWith("MUTE")) {
+                else if (szMessage.Equals("MUTE")) {
                     if (!_CurrentSession.IsOrganizer) {
                         this.MuteMe(true);
                         MuteRequested();
                     }
                 }
-                else if (szMessage.StartsWith("UNMUTE")) {
+                else if (szMessage.Equals("UNMUTE")) {
                     if (!_CurrentSession.IsOrganizer) {
 
                         this.MuteMe(false);

@@ -82,6 +82,7 @@ namespace iC3D_Client.Data
                 try
                 {
                     Properties.Settings.Default["InputDeviceID"] = _SelectedInputDeviceID.ToString();
+                    Properties.Settings.Default.Save();
                 }
                 catch (Exception ex)
                 {

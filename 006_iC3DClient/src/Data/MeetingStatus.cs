@@ -122,7 +122,7 @@ namespace iC3D_Client.Data
 		/// Returns a string representation of the MeetingStatus.
 		/// </summary>
 		/// <returns>A String Status</returns>
-		public String ToString()
+		public override String ToString()
 		{
 			// Flags come first in a fixed order and the state name always ends the string, so the
 			// result parses back through the string constructor, e.g. "PRESENTER#ACTIVE#".

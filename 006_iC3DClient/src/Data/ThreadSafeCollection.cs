@@ -33,8 +33,8 @@ namespace iC3D_Client.Data
         private static Object syncLock = new Object();
         /// <summary>
         /// Finished fires only on the Add that makes Count equal ExpectedSize. With ExpectedSize 3
-        /// it fires on the third Add only, and never when ExpectedSize is 0. Handlers run while the
-        /// lock is held.
+        /// it fires on the third Add only, and never when ExpectedSize is 0. Handlers, if any, run
+        /// while the lock is held.
         /// </summary>
         public void Add(MeetingContentItem item)
         {
@@ -44,7 +44,7 @@ namespace iC3D_Client.Data
                 if (_datalist.Count == _ExpectedSize)
                 {
                     //the expected size is reached
-                    Finished(this);
+                    Finished?.Invoke(this);
                 }
             }
         }

@@ -105,12 +105,6 @@ namespace iC3D_Client.View.Main
         private void VoIPController_Connected(object sender, int no_of_users)
         {
             UserListBox.ItemsSource = _VoIPController.UserList;
-            if (_session.IsOrganizer)
-            {
-                MeetingStatus status = _VoIPController.GetMyStatus();
-                status.IsOrganizer = true;
-                _VoIPController.ChangeStatus(0, status);
-            }
             ShowConnectionState();
         }
 

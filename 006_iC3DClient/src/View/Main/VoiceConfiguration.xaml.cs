@@ -49,26 +49,23 @@ namespace iC3D_Client.View.Main
 
             _controller = profile.GetCurrentSession().VoipController;
 
-            // Devices are listed and the level timer started only when the controller was already
-            // initialized before this window opened.
-            if (!_controller.IsInitilized())
+            // These IDs are read before ListDevices sets the combo selections, because that raises
+            // SelectionChanged, which writes the selected IDs into the profile. Cancel restores
+            // these values.
+            _selectedInputID = ColiseumUserProfile.GetUserProfile.SelectedInputDeviceID;
+            _selectedOutputID = ColiseumUserProfile.GetUserProfile.SelectedOutputDeviceID;
+
+            // Devices are listed and the level timer started once the controller is initialized,
+            // here if it was not yet.
+            if (!_controller.IsInitilized() && !_controller.Initialize())
             {
-                if (!_controller.Initialize())
-                {
-                    MessageBox.Show("Failed to initialize sound control");
-                }
+                MessageBox.Show("Failed to initialize sound control");
             }
             else
             {
                 ListDevices(2);
                 timer1.Start();
             }
-
-            // These IDs are read after ListDevices has set the combo selections. That raised
-            // SelectionChanged, which may already have written new IDs into the profile. Cancel
-            // restores these values.
-            _selectedInputID = ColiseumUserProfile.GetUserProfile.SelectedInputDeviceID;
-            _selectedOutputID = ColiseumUserProfile.GetUserProfile.SelectedOutputDeviceID;
         }
 
 

@@ -42,13 +42,16 @@ namespace iC3D_Client.View.Misc
                 }
                 catch (Exception ex)
                 {
+                    // Reading the clipboard can fail for the same reason; that counts as not copied.
+                    string copied = null;
+                    try { copied = Clipboard.GetText(); } catch { }
                     if (counter == 10)
                     {
                         MessageBox.Show("Error copying to clipboard, it maybe full or some other application is using it.  Please try again.", "Unable to copy link", MessageBoxButton.OK, MessageBoxImage.Information);
                         break;
 
                     }
-                    else if (hyperlink.Equals(Clipboard.GetText()))
+                    else if (string.Equals(hyperlink, copied))
                     {
                         break;
                     }

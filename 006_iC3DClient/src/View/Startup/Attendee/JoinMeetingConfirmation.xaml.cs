@@ -47,7 +47,7 @@ namespace iC3D_Client.View.Startup.Attendee {
                 _currentsession = null;
                 parent.GoToJoinMeeting();
             }
-            catch(System.Net.WebException webex) {
+            catch(System.ServiceModel.CommunicationException webex) {
                 MessageBox.Show("Unable to connect to server. Please check connection!", "Invalid connection - Coliseum", MessageBoxButton.OK, MessageBoxImage.Error);
                 JoinMeetingConfirmation.log.Error("Fail to join the session", webex);
 
@@ -132,13 +132,18 @@ namespace iC3D_Client.View.Startup.Attendee {
                 if (check_status_timer != null)
                     check_status_timer.Stop();
                 // EndMeeting runs before the session is cleared because it reads the meeting ID
-                // and password from it; anything it throws leaves this handler unhandled.
-                meetingService.EndMeeting(_currentsession.UserInformation.MeetingID, Data.ColiseumUserProfile.GetUserProfile.UserID, _currentsession.UserInformation.Meetingpw);
+                // and password from it; a failure of it is only logged.
+                try {
+                    meetingService.EndMeeting(_currentsession.UserInformation.MeetingID, Data.ColiseumUserProfile.GetUserProfile.UserID, _currentsession.UserInformation.Meetingpw);
+                }
+                catch (Exception endex) {
+                    JoinMeetingConfirmation.log.Error("Unable to end the meeting", endex);
+                }
                 Data.ColiseumUserProfile.GetUserProfile.UninitilizeSession();
                 _currentsession = null;
                 parent.GoToJoinMeeting();
             }
-            catch (System.Net.WebException webex) {
+            catch (System.ServiceModel.CommunicationException webex) {
                 MessageBox.Show("Unable to connect to server. Please check connection!", "Invalid connection - Coliseum", MessageBoxButton.OK, MessageBoxImage.Error);
                 JoinMeetingConfirmation.log.Error("Fail to join the session", webex);
 

@@ -6,7 +6,7 @@ namespace iC3D_Client.View.Startup.Attendee
     /// catch it.
     /// </summary>
     public class ServerTooBusyException : Exception {
-        public ServerTooBusyException(string message) {
+        public ServerTooBusyException(string message) : base(message) {
         }
     }
 }
