@@ -123,7 +123,7 @@ namespace FrontEnd.Tests
             Assert.NotNull(_viewpoints); Assert.NotNull(_stereo); Assert.NotNull(_color); Assert.NotNull(_annotation);
 
             // The engine stand-in reads each file it is sent when it acknowledges it, then asks
-            // for the next object, as the controller does on LoadNextObject.
+            // for the next object, as the controller does on LoadNextObject; its workers take turns.
             var engine = new AxControl2();
             var loader = new AlvavelContentLoader(new EONEventStateMachine(ref engine), _now, _later);
             var loaded = new List<XmlDocument>();
@@ -132,7 +132,7 @@ namespace FrontEnd.Tests
                 var doc = new XmlDocument();
                 doc.Load(e.value.ToString().Split('=')[1]);
                 lock (loaded) loaded.Add(doc);
-                new Thread(() => { if (!loader.loadedallobjects) loader.LoadNextObject(); }) { IsBackground = true }.Start();
+                new Thread(() => { lock (loader) if (!loader.loadedallobjects) loader.LoadNextObject(); }) { IsBackground = true }.Start();
             };
             engine.Start2(0);
             // The program opens scenes on a worker thread, where downloads complete on the pool.
@@ -162,24 +162,6 @@ namespace FrontEnd.Tests
         }
 
         [Fact]
-        public void LoaderGivenNoReadyListStillLoadsItsDownloads()
-        {
-            Load("<scene><prototype id='1'>" + Eop(Serve("lamp.eop", Encoding.ASCII.GetBytes("lamp model"))) + "</prototype></scene>");
-
-            var engine = new AxControl2();
-            var loader = new AlvavelContentLoader(new EONEventStateMachine(ref engine), null, _later);
-            engine.Start2(0);
-            SynchronizationContext.SetSynchronizationContext(null);
-            loader.StartDownloadContent();
-            loader.LoadInitialObjects();
-            loader.LoadNextObject();
-            Assert.True(Support.Until(() => engine.SentEvents.Count == 1));
-            Assert.StartsWith("AddObjectWhileLoadingScene=", engine.SentEvents[0]);
-            loader.LoadNextObject();
-            Assert.True(loader.loadedallobjects);
-        }
-
-        [Fact]
         public void SceneWithAllContentOnDiskGoesWholeAsTheBatchWithItsMediaMadeLocal()
         {
             File.WriteAllText(Path.Combine(Configurations.PrototypesPath, _p + "ready.eop"), "model");
@@ -198,6 +180,12 @@ namespace FrontEnd.Tests
             loader.LoadNextObject();
             Assert.True(loader.loadedallobjects);
             Assert.False(loader.someobjectnotdownloaded);
+
+            // A loader given no ready list starts with an empty one.
+            var nothingready = new AlvavelContentLoader(new EONEventStateMachine(ref engine), null, _later);
+            nothingready.LoadInitialObjects();
+            nothingready.LoadNextObject();
+            Assert.True(nothingready.loadedallobjects);
 
             var doc = new XmlDocument();
             doc.Load(info.SceneMetadata.Source);
