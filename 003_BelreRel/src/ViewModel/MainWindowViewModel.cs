@@ -616,11 +616,18 @@ namespace BelreRel.ViewModel
 
         }
 
+        /// <summary>
+        /// Doubled backslashes are collapsed, for example "C:\\a\\b.eos" becomes "C:\a\b.eos";
+        /// a network path keeps the two that begin it.
+        /// </summary>
+        private static string CollapseDoubledBackslashes(string filename)
+        {
+            return filename.StartsWith(@"\\") ? @"\\" + filename.TrimStart('\\').Replace(@"\\", @"\") : filename.Replace(@"\\", @"\");
+        }
+
         public void OpenFileFromFilename(string filename)
         {
-            // Doubled backslashes are collapsed, for example "C:\\a\\b.eos" becomes "C:\a\b.eos";
-            // a network path keeps the two that begin it.
-            string fullpath = filename.StartsWith(@"\\") ? @"\\" + filename.TrimStart('\\').Replace(@"\\", @"\") : filename.Replace(@"\\", @"\");
+            string fullpath = CollapseDoubledBackslashes(filename);
             // Extensions are matched exactly and case-sensitively. Simulation files run directly
             // with the running mode left undefined.
             if (Path.GetExtension(fullpath) == ".eoz" || Path.GetExtension(fullpath) == ".edz")
@@ -901,7 +908,7 @@ namespace BelreRel.ViewModel
             {
                 // Save Document
                 string filename = dlg.FileName;
-                string fullpath = filename.StartsWith(@"\\") ? @"\\" + filename.TrimStart('\\').Replace(@"\\", @"\") : filename.Replace(@"\\", @"\");
+                string fullpath = CollapseDoubledBackslashes(filename);
                 log.Debug("Save screen grab to " + fullpath);
                 // Only .png paths are saved. Any other chosen name is ignored without a message.
                 if (fullpath.EndsWith(@".png"))
