@@ -23,7 +23,7 @@ namespace Alvavel.Libs.EonXLib
         private System.Timers.Timer _sendtimer = new System.Timers.Timer();
         private System.Timers.Timer _timeouttimer = new System.Timers.Timer();
 
-        private static object somePrivateStaticObject = new object();
+        private static object sendLock = new object();
         private EonEvent _currentEvent;
         private int _currentTry;
 
@@ -45,9 +45,8 @@ namespace Alvavel.Libs.EonXLib
             _timeouttimer.Elapsed += new System.Timers.ElapsedEventHandler(_timeouttimer_Elapsed);
             // This value is in milliseconds, as System.Timers.Timer requires. A nonpositive value
             // makes the assignment throw.
-            _timeouttimer.Interval = (double) Alvavel.Libs.EonXLib.Properties.Settings.Default.SendEventTimeout;
+            _timeouttimer.Interval = Alvavel.Libs.EonXLib.Properties.Settings.Default.SendEventTimeout;
 
-            _sendtimer.AutoReset = false;
             _EonQueue = new Queue<EonEvent>();
 
         }
@@ -121,7 +120,7 @@ namespace Alvavel.Libs.EonXLib
             }
             catch { }
             EonEvent oEvent = new EonEvent(eventValue);
-            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
+            lock (sendLock) _EonQueue.Enqueue(oEvent);
 
             // Before startup the event only waits in the queue.
             if (_IsReady)
@@ -130,7 +129,7 @@ namespace Alvavel.Libs.EonXLib
             }
         }
 
-        public void SendEventToEon(object eventValue, bool IsSendAtLeaseOnce)
+        public void SendEventToEon(object eventValue, bool IsSendAtLeastOnce)
         {
             try
             {
@@ -138,7 +137,7 @@ namespace Alvavel.Libs.EonXLib
             }
             catch { }
             EonEvent oEvent;
-            if (IsSendAtLeaseOnce)
+            if (IsSendAtLeastOnce)
             {
                 // True makes the event at-least-once, and false makes it at-most-once. The
                 // single-argument overloads always use at-least-once.
@@ -149,7 +148,7 @@ namespace Alvavel.Libs.EonXLib
                 oEvent = new EonEvent(eventValue, SENDMODE.AT_MOST_ONE);
             }
 
-            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
+            lock (sendLock) _EonQueue.Enqueue(oEvent);
             if (_IsReady)
             {
                 _sendtimer.Start();
@@ -164,7 +163,7 @@ namespace Alvavel.Libs.EonXLib
             }
             catch { }
             EonEvent oEvent = new EonEvent(eventValueStr);
-            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
+            lock (sendLock) _EonQueue.Enqueue(oEvent);
 
             if (_IsReady)
             {
@@ -172,7 +171,7 @@ namespace Alvavel.Libs.EonXLib
             }
         }
 
-        public void SendEventToEon(string eventValueStr, bool IsSendAtLeaseOnce)
+        public void SendEventToEon(string eventValueStr, bool IsSendAtLeastOnce)
         {
             try
             {
@@ -180,7 +179,7 @@ namespace Alvavel.Libs.EonXLib
             }
             catch { }
             EonEvent oEvent;
-            if (IsSendAtLeaseOnce)
+            if (IsSendAtLeastOnce)
             {
                 oEvent = new EonEvent(eventValueStr, SENDMODE.AT_LEAST_ONE);
             }
@@ -189,7 +188,7 @@ namespace Alvavel.Libs.EonXLib
                 oEvent = new EonEvent(eventValueStr, SENDMODE.AT_MOST_ONE);
             }
 
-            lock (somePrivateStaticObject) _EonQueue.Enqueue(oEvent);
+            lock (sendLock) _EonQueue.Enqueue(oEvent);
             if (_IsReady)
             {
                 _sendtimer.Start();
@@ -201,15 +200,15 @@ namespace Alvavel.Libs.EonXLib
         /// Sends run on timer threads and are serialized by a lock shared by every instance.
         /// Nothing is sent while a reply is still pending.
         /// </summary>
-        private void DoSend(bool _isSignalFromTimer)
+        private void DoSend(bool isSignalFromTimer)
         {
-            lock (somePrivateStaticObject)
+            lock (sendLock)
             {
                 if (!_IsWaitingForReply)
                 {
                     try
                     {
-                        if (_isSignalFromTimer)
+                        if (isSignalFromTimer)
                         {
                             // On timeout, the next event is dequeued if there is no current event,
                             // the current one is at-most-once, or it has been sent again MAXTRY
@@ -284,22 +283,20 @@ namespace Alvavel.Libs.EonXLib
 
         public EonEvent(String eventstring)
         {
-            Object o = eventstring;
             this._Mode = SENDMODE.AT_LEAST_ONE;
-            this._EventString = o;
+            this._EventString = eventstring;
         }
 
-        public EonEvent(Object eventtring, SENDMODE mode)
+        public EonEvent(Object eventstring, SENDMODE mode)
         {
             this._Mode = mode;
-            this._EventString = eventtring;
+            this._EventString = eventstring;
         }
 
-        public EonEvent(String eventtring, SENDMODE mode)
+        public EonEvent(String eventstring, SENDMODE mode)
         {
-            Object o = eventtring;
             this._Mode = mode;
-            this._EventString = o;
+            this._EventString = eventstring;
         }
 
 
