@@ -1,7 +1,6 @@
 namespace ZenteVex
 {
     using System.Runtime.InteropServices;
-    using ZenteVex;
     
     
     
