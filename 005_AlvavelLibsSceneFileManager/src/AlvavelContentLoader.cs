@@ -58,9 +58,9 @@ namespace Alvavel.Libs.SceneFileManager
         /// Either list may be null; a null ready list starts empty. totalnumobjects counts both,
         /// and it is the target that objectposition must reach before loading counts as finished.
         /// </summary>
-        public AlvavelContentLoader(ALVAVELEventStateMachine _ex, List<XmlNode> objectstoloadimmediately, List<XmlNode> objectstodownload)
+        public AlvavelContentLoader(ALVAVELEventStateMachine eventSender, List<XmlNode> objectstoloadimmediately, List<XmlNode> objectstodownload)
         {
-            _AlvavelEventSender = _ex;
+            _AlvavelEventSender = eventSender;
             if (objectstoloadimmediately != null)
                 totalnumobjects += objectstoloadimmediately.Count;
             if (objectstodownload != null)
@@ -299,10 +299,10 @@ namespace Alvavel.Libs.SceneFileManager
         /// </summary>
         private void ValidateNode(XmlNode node)
         {
-            bool b = false;
-            EoSFile.ValidateAudio(node, ref b);
-            EoSFile.ValidateVideo(node, ref b);
-            EoSFile.ValidatePresentation(node,  ref b);
+            bool changed = false;
+            EoSFile.ValidateAudio(node, ref changed);
+            EoSFile.ValidateVideo(node, ref changed);
+            EoSFile.ValidatePresentation(node,  ref changed);
         }
 
         /// <summary>
@@ -329,15 +329,14 @@ namespace Alvavel.Libs.SceneFileManager
             }
 
             int k = 0;
-            string path = null;
 
             // create a temporary output file in the main temp directory ... temporary 
             string outputxml = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName() + ".xml";
             XmlDocument xdoc = new XmlDocument();
-            XmlDeclaration xx = xdoc.CreateXmlDeclaration("1.0", null, null);
-            xdoc.AppendChild(xx);
-            XmlElement thestamp8 = xdoc.CreateElement("objects");    // can never be root, => refers to object id 1
-            xdoc.AppendChild(thestamp8);
+            XmlDeclaration declaration = xdoc.CreateXmlDeclaration("1.0", null, null);
+            xdoc.AppendChild(declaration);
+            XmlElement objectsElement = xdoc.CreateElement("objects");    // can never be root, => refers to object id 1
+            xdoc.AppendChild(objectsElement);
 
             XmlNode node;
             XmlNode localnode;   // the new node that will be appended to the xml doc
@@ -355,7 +354,7 @@ namespace Alvavel.Libs.SceneFileManager
                         node = objectstoloadimmediately[k];
                         localnode = xdoc.ImportNode(node, true);
                         ValidateNode(localnode);
-                        thestamp8.AppendChild(localnode);
+                        objectsElement.AppendChild(localnode);
                     }
                     catch (Exception e)
                     {
@@ -376,12 +375,10 @@ namespace Alvavel.Libs.SceneFileManager
                 xdoc.WriteContentTo(writer);
             }
 
-            path = outputxml;   // remember absolute path so that we can delete it afterwards
-
-            _AlvavelEventSender.SendEventToEon("BatchLoadObjects=" + path);
+            _AlvavelEventSender.SendEventToEon("BatchLoadObjects=" + outputxml);
             // The batch file is kept until the next RemoveTemporaryFiles call, after the engine
             // has read it.
-            pathprevtempfile = path;
+            pathprevtempfile = outputxml;
         }
 
         private void RemoveTemporaryFiles()
@@ -428,7 +425,7 @@ namespace Alvavel.Libs.SceneFileManager
 
                     // tell alvavel to load the current object, by passing the xml of the object, that alvavel will understand
 
-                    bool usenonblock = false;
+                    bool waitfordownload = false;
 
                     // The event is reset before the count is checked under the lock. A completion
                     // that lands between this check and WaitOne then stays signalled and is not
@@ -440,10 +437,10 @@ namespace Alvavel.Libs.SceneFileManager
                         // Every ready object has been sent, so this call must wait for the next
                         // download to finish or fail.
                         if (objectposition == objectstoloadimmediately.Count)
-                            usenonblock = true;
+                            waitfordownload = true;
                     }
 
-                    if (usenonblock == true)
+                    if (waitfordownload == true)
                         finisheddownload.WaitOne();
 
                     // Deleting the previous object's file is put off until now because the engine
