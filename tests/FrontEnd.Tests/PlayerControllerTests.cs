@@ -57,7 +57,7 @@ namespace FrontEnd.Tests
             _controller.GotoStartupPos();
             _controller.ZoomExtents();
             _controller.SetFullScreen(true);
-            _controller.TakeScreenGab(capture);
+            _controller.TakeScreenGrab(capture);
             _controller.LockPlan();
             _controller.UnlockPlan();
             _controller.SwapEye(true);

@@ -750,7 +750,7 @@ namespace LorveVio.SharedComponent.Controller
             }
         }
 
-        public void TakeScreenGab(string vFilename)
+        public void TakeScreenGrab(string vFilename)
         {
             _EonXControl.SaveSnapshot(vFilename);
         }

@@ -912,7 +912,7 @@ namespace BelreRel.ViewModel
                 log.Debug("Save screen grab to " + fullpath);
                 // Only .png paths are saved. Any other chosen name is ignored without a message.
                 if (fullpath.EndsWith(@".png"))
-                    _EonController.TakeScreenGab(fullpath);
+                    _EonController.TakeScreenGrab(fullpath);
             }
         }
 
