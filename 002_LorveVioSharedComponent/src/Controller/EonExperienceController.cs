@@ -52,10 +52,10 @@ namespace LorveVio.SharedComponent.Controller
         private const string OpenFilePrefix = "FileOpen=";
 
         //Holds prototype nodes that need to be created before loading screen
-        private List<XmlNode> protototypesloadimmediately;
+        private List<XmlNode> prototypesloadimmediately;
 
         //Holds prototype nodes that need to be created lazily
-        private List<XmlNode> protototypesdelayedload;
+        private List<XmlNode> prototypesdelayedload;
 
         private XmlNode viewpointcollection;
         private XmlNode color;
@@ -599,23 +599,23 @@ namespace LorveVio.SharedComponent.Controller
         {
             if (eonloader != null)
             {
-                if ((protototypesloadimmediately.Count == 0) && (protototypesdelayedload.Count == 0))
+                if ((prototypesloadimmediately.Count == 0) && (prototypesdelayedload.Count == 0))
                 {
                     EoSFile.ValidateScene(_EOSInformation.SceneMetadata.Source);
 
                     this.SendLoadSceneFinishedEvent();
                 }
-                else if ((protototypesloadimmediately.Count != 0) && (protototypesdelayedload.Count == 0))
+                else if ((prototypesloadimmediately.Count != 0) && (prototypesdelayedload.Count == 0))
                 {
                     EoSFile.ValidateScene(_EOSInformation.SceneMetadata.Source);
 
-                    eonloader.LoadInitialObjects(_EOSInformation.SceneMetadata.Source, protototypesloadimmediately.Count);
+                    eonloader.LoadInitialObjects(_EOSInformation.SceneMetadata.Source, prototypesloadimmediately.Count);
                 }
-                else if (protototypesloadimmediately.Count != 0)
+                else if (prototypesloadimmediately.Count != 0)
                 {
                     eonloader.LoadInitialObjects();
                 }
-                else if (protototypesdelayedload.Count != 0)
+                else if (prototypesdelayedload.Count != 0)
                 {
                     LoadSingleObject();
                 }
@@ -660,15 +660,15 @@ namespace LorveVio.SharedComponent.Controller
 
                     // Cleared before loading so nodes from the previously opened scene are not
                     // reused.
-                    protototypesloadimmediately = null;
-                    protototypesdelayedload = null;
+                    prototypesloadimmediately = null;
+                    prototypesdelayedload = null;
                     viewpointcollection = null;
                     stereo = null;
                     annotation = null;
 
                     eosfile.Load(ref _EOSInformation, path,
-                        ref protototypesloadimmediately,
-                        ref protototypesdelayedload,
+                        ref prototypesloadimmediately,
+                        ref prototypesdelayedload,
                         ref viewpointcollection,
                         ref stereo,
                         ref color,
@@ -687,7 +687,7 @@ namespace LorveVio.SharedComponent.Controller
                             // IsPlanLoaded stays false until dowork loads the last object or the
                             // viewer reports PlanLoaded. Each Prepare event is skipped if the
                             // scene source file does not exist.
-                            eonloader = new AlvavelContentLoader(this._EonEventSender, protototypesloadimmediately, protototypesdelayedload);
+                            eonloader = new AlvavelContentLoader(this._EonEventSender, prototypesloadimmediately, prototypesdelayedload);
                             // Each scene's workers take their own turns, so a worker still waiting
                             // on the previous scene's loader does not hold up this one.
                             eonloaderlock = new object();
