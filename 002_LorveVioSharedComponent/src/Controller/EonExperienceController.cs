@@ -267,16 +267,15 @@ namespace LorveVio.SharedComponent.Controller
             {
                 try
                 {
-                    XmlNode xdoc = stereo;
-                    String tempviewpointfileNamesteroFile = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName() + ".xml";
-                    XmlWriter xmlw = XmlWriter.Create(tempviewpointfileNamesteroFile);
-                    xdoc.WriteTo(xmlw);
+                    String tempStereoFile = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName() + ".xml";
+                    XmlWriter xmlw = XmlWriter.Create(tempStereoFile);
+                    stereo.WriteTo(xmlw);
                     xmlw.Close();
-                    stereoFile = tempviewpointfileNamesteroFile;
+                    stereoFile = tempStereoFile;
                 }
-                catch (Exception e3)
+                catch (Exception ex)
                 {
-                    log.Debug("Exception viewpointcollection xmlnode object to physical file " + e3);
+                    log.Debug("Exception viewpointcollection xmlnode object to physical file " + ex);
                 }
             }
             string eventValue = "FinishedLoadingAllObjects=" + stereoFile;
