@@ -897,8 +897,7 @@ namespace LorveVio.SharedComponent.Controller
         {
             if (this._IsSimulationLoaded)
             {
-                string b = CancelQWikiRequestPrefix + request.ToJSONString();
-                _EonEventSender.SendEventToEon(b);
+                _EonEventSender.SendEventToEon(CancelQWikiRequestPrefix + request.ToJSONString());
             }
         }
 
