@@ -737,9 +737,9 @@ namespace LorveVio.SharedComponent.Controller
         /// Calls the control directly, without the loaded or disposed checks that SetFullSize
         /// makes.
         /// </summary>
-        public void SetFullScreen(bool p)
+        public void SetFullScreen(bool fullScreen)
         {
-            if (p)
+            if (fullScreen)
             {
                 _EonXControl.SetFullsize(1);
             }
@@ -810,33 +810,33 @@ namespace LorveVio.SharedComponent.Controller
             _EonXControl.ShowSettingsDialog();
         }
 
-        public void SwapEye(bool p)
+        public void SwapEye(bool swap)
         {
             if (this._IsSimulationLoaded)
             {
                // bool.ToString gives "True" or "False", so this sends e.g. "SwapEye=True".
-               _EonEventSender.SendEventToEon(SwapEyePrefix + p.ToString());
+               _EonEventSender.SendEventToEon(SwapEyePrefix + swap.ToString());
             }
         }
 
-        public void OpenStereoOptimizer(bool p)
+        public void OpenStereoOptimizer(bool show)
         {
             if (this._IsSimulationLoaded)
             {
-                _EonEventSender.SendEventToEon(ShowStereoOptimizerPrefix + p.ToString());
+                _EonEventSender.SendEventToEon(ShowStereoOptimizerPrefix + show.ToString());
             }
         }
 
 
-        public void OpenFarClipConfiguration(bool p)
+        public void OpenFarClipConfiguration(bool show)
         {
             if (this._IsSimulationLoaded)
             {
-                _EonEventSender.SendEventToEon(ShowFarClipSettingPrefix + p.ToString());
+                _EonEventSender.SendEventToEon(ShowFarClipSettingPrefix + show.ToString());
             }
         }
 
-        public void EnableStereo(bool p)
+        public void EnableStereo(bool enable)
         {
             if (this._IsSimulationLoaded)
             {
