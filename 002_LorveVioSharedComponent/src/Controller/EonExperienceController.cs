@@ -72,7 +72,7 @@ namespace LorveVio.SharedComponent.Controller
         protected bool _IsSimulationLoaded = false;
         #endregion
 
-        #region LorveVioController Event
+        #region EonExperienceController Event
 
         /// <summary>
         /// Set to the .eos path in OpenPlan and emptied by CleanUp.
@@ -153,7 +153,7 @@ namespace LorveVio.SharedComponent.Controller
         public event ExplorerActiveHandler ExplorerActiveChanged;
         #endregion
 
-        #region LorveVioController Properties
+        #region EonExperienceController Properties
 
         /// <summary>
         /// Defaults to VIEW_MODE_WALK. Only SetViewMode changes it; ViewMode events from the viewer
@@ -202,7 +202,7 @@ namespace LorveVio.SharedComponent.Controller
 
         #endregion
 
-        #region LorveVioController Helper Methods
+        #region EonExperienceController Helper Methods
 
         private string GenerateNewCreatorWorkingDirectory()
         {
@@ -215,7 +215,7 @@ namespace LorveVio.SharedComponent.Controller
         }
         #endregion
 
-        #region LorveVioController Implementation
+        #region EonExperienceController Implementation
 
         private EoSInformation _EOSInformation;
         private bool _IsPlanLoaded;
