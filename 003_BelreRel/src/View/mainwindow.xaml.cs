@@ -44,7 +44,7 @@ namespace BelreRel.View
         /// Sets whether the player is launched to open scene from portal or eon subscriber or application launcher
         /// </summary>
         public bool portalopenscenemode=false;
-        private bool _IsEnableAbobeBelow = false;
+        private bool _IsAboveBelowEnabled = false;
         //Contains the latest application id of content to be downloaded from eon subscriber
         public int eondownloadappid=-1;
         
@@ -331,14 +331,14 @@ namespace BelreRel.View
         private void EnableAboveBelowSetting()
         {
             EonEngineUtils.EnableQuadbufferSettings();
-            _IsEnableAbobeBelow = true;
+            _IsAboveBelowEnabled = true;
         }
 
         private void DisableAboveBelowSetting()
         {
             // Only reaches the engine if above/below was enabled during this session. The flag is
             // not cleared here, so after one enable every later call reaches the engine.
-            if (_IsEnableAbobeBelow == false)
+            if (_IsAboveBelowEnabled == false)
             {
                 return;
             }
