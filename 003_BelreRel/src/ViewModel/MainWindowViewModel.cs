@@ -705,13 +705,13 @@ namespace BelreRel.ViewModel
 
         protected string _cachedSceneFilePath;
 
-        private void DeplayOpenEnvironment()
+        private void DelayedOpenEnvironment()
         {
             log.Debug("Openning scene");
             ShowPlanLoadingWindow();
             // Detaches itself so that later SimulationLoaded events, such as those raised when
             // switching stereo mode, do not reopen the scene again.
-            _EonController.SimulationLoaded -= DeplayOpenEnvironment;
+            _EonController.SimulationLoaded -= DelayedOpenEnvironment;
             OpenEnvironment(_cachedSceneFilePath);
         }
 
@@ -1063,7 +1063,7 @@ namespace BelreRel.ViewModel
                 // Attach the handler before starting the simulation so the SimulationLoaded raised
                 // by this start is not missed. The scene file waits in _cachedSceneFilePath until
                 // that event arrives.
-                _EonController.SimulationLoaded += DeplayOpenEnvironment;
+                _EonController.SimulationLoaded += DelayedOpenEnvironment;
                 _cachedSceneFilePath = vFilename;
                 CurrentRunningMode = RunningMode.SCENE;
                 // If CREATORSIMPATH is already the running file, StartSimulation returns false and
@@ -1380,14 +1380,14 @@ namespace BelreRel.ViewModel
 
                     // StartSimulation returns false when this simulation file is already running.
                     // In that case nothing is restarted and SimulationLoaded will not fire, so
-                    // DeplayOpenEnvironment is attached only after a real restart.
+                    // DelayedOpenEnvironment is attached only after a real restart.
                     // IsStereoSimulation is left as it was.
                     if (StartSimulation(stereosimpath))
                     {
-                        // Once the restarted simulation reports loaded, DeplayOpenEnvironment
+                        // Once the restarted simulation reports loaded, DelayedOpenEnvironment
                         // reopens the last scene inside it. It detaches itself after running, so
                         // each restart reloads the scene only once.
-                        _EonController.SimulationLoaded += DeplayOpenEnvironment;
+                        _EonController.SimulationLoaded += DelayedOpenEnvironment;
                         // _recentOpenningScene is set by OpenEnvironment, so the scene reloaded
                         // here is the one most recently passed there.
                         _cachedSceneFilePath = _recentOpenningScene;
@@ -1398,7 +1398,7 @@ namespace BelreRel.ViewModel
                 {
                     if (StartSimulation(CREATORSIMPATH))
                     {
-                        _EonController.SimulationLoaded += DeplayOpenEnvironment;
+                        _EonController.SimulationLoaded += DelayedOpenEnvironment;
                         _cachedSceneFilePath = _recentOpenningScene;
                         IsStereoSimulation = false;
                     }
