@@ -640,7 +640,7 @@ namespace BelreRel.ViewModel
             else if (Path.GetExtension(fullpath) == ".eos")
             {
                 ShowPlanLoadingWindow();
-                StartOpenningScene(fullpath);
+                StartOpeningScene(fullpath);
             }
             else if (Path.GetExtension(fullpath) == ".eop")
             {
@@ -782,7 +782,7 @@ namespace BelreRel.ViewModel
             OpenEnvironment(scene.ScenePath);
         }
 
-        private string _recentOpenningScene = null;
+        private string _recentOpeningScene = null;
        
         private void OpenEnvironment(string vFilename)
         {
@@ -799,7 +799,7 @@ namespace BelreRel.ViewModel
 
             // This path is remembered so that switching stereo mode can restart the simulation and
             // reopen the same scene.
-            _recentOpenningScene = vFilename;
+            _recentOpeningScene = vFilename;
 
             BackgroundWorker bw = new BackgroundWorker();
             // OpenPlan runs on a worker thread and reports progress into planloadwindow. The
@@ -1041,16 +1041,16 @@ namespace BelreRel.ViewModel
                 }
                 string filepath = e.Result as string;
                 // The download count is increased before the scene opens. If the download produced
-                // an empty path, StartOpenningScene still runs and the scene open then fails with
+                // an empty path, StartOpeningScene still runs and the scene open then fails with
                 // an error message.
                 EEPortalServices.IncreaseContentDownloadCount(Eon.Services.ExperienceServices.Configurations.DefaultUserid, sceneid);
-                StartOpenningScene(filepath);
+                StartOpeningScene(filepath);
             };
             StatusMessage = "Downloading from Eon Experience Portal ...";
             bw.RunWorkerAsync(sceneid);
         }
 
-        private void StartOpenningScene(string vFilename)
+        private void StartOpeningScene(string vFilename)
         {
             // A scene can only be opened inside the scene simulation. In SCENE mode that
             // simulation is already running, so the plan is opened directly.
@@ -1095,7 +1095,7 @@ namespace BelreRel.ViewModel
                 }
                 else
                 {
-                    StartOpenningScene(filepath);
+                    StartOpeningScene(filepath);
                 }
             }
         }
@@ -1388,9 +1388,9 @@ namespace BelreRel.ViewModel
                         // reopens the last scene inside it. It detaches itself after running, so
                         // each restart reloads the scene only once.
                         _EonController.SimulationLoaded += DelayedOpenEnvironment;
-                        // _recentOpenningScene is set by OpenEnvironment, so the scene reloaded
+                        // _recentOpeningScene is set by OpenEnvironment, so the scene reloaded
                         // here is the one most recently passed there.
-                        _cachedSceneFilePath = _recentOpenningScene;
+                        _cachedSceneFilePath = _recentOpeningScene;
                         IsStereoSimulation = true;
                     }
                 }
@@ -1399,7 +1399,7 @@ namespace BelreRel.ViewModel
                     if (StartSimulation(CREATORSIMPATH))
                     {
                         _EonController.SimulationLoaded += DelayedOpenEnvironment;
-                        _cachedSceneFilePath = _recentOpenningScene;
+                        _cachedSceneFilePath = _recentOpeningScene;
                         IsStereoSimulation = false;
                     }
                 }
