@@ -428,7 +428,7 @@ namespace BelreRel.ViewModel
         LorveVio.SharedComponent.Controller.EonExperienceController.StopQWikiHandler stopqwikihandler;
         LorveVio.SharedComponent.Controller.EonExperienceController.GateTravelRequestHandler gatetravelrequesthandler;
         LorveVio.SharedComponent.Controller.EonExperienceController.LoadReadOnlyYoutubeHandler loadreadonlyyoutubehandler;
-        LorveVio.SharedComponent.Controller.EonExperienceController.StereoSwapEyesHandler stereowaphandler;
+        LorveVio.SharedComponent.Controller.EonExperienceController.StereoSwapEyesHandler stereoswaphandler;
         LorveVio.SharedComponent.Controller.EonExperienceController.NavigationmodeHandler navigationModeHandler;
         
         public void InitializeEonX(AxEONXLib2.AxControl2 eonx)
@@ -465,8 +465,8 @@ namespace BelreRel.ViewModel
             _EonController.GateTravelRequest += gatetravelrequesthandler;
             loadreadonlyyoutubehandler = new EonExperienceController.LoadReadOnlyYoutubeHandler(base._EonController_LoadReadOnlyYoutube);
             _EonController.LoadReadOnlyYoutube += loadreadonlyyoutubehandler;
-            stereowaphandler = new EonExperienceController.StereoSwapEyesHandler(base._EonController_StereoSwapEyesChanged);
-            _EonController.StereoSwapEyesChanged +=stereowaphandler;
+            stereoswaphandler = new EonExperienceController.StereoSwapEyesHandler(base._EonController_StereoSwapEyesChanged);
+            _EonController.StereoSwapEyesChanged +=stereoswaphandler;
             navigationModeHandler = new EonExperienceController.NavigationmodeHandler(_EonController_NavigationModeChanged);
             _EonController.NavigationModeChanged += navigationModeHandler;
                 
@@ -542,10 +542,10 @@ namespace BelreRel.ViewModel
                     _EonController.LoadReadOnlyYoutube -= loadreadonlyyoutubehandler;
                     loadreadonlyyoutubehandler = null;
                 }
-                if(stereowaphandler != null)
+                if(stereoswaphandler != null)
                 {
-                    _EonController.StereoSwapEyesChanged -= stereowaphandler;
-                    stereowaphandler = null;
+                    _EonController.StereoSwapEyesChanged -= stereoswaphandler;
+                    stereoswaphandler = null;
                 }
                 if (navigationModeHandler != null)
                 {
