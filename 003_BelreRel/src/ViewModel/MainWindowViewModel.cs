@@ -566,8 +566,8 @@ namespace BelreRel.ViewModel
         {
             if (viewmode == (int)EonExperienceController.ViewMode.VIEW_MODE_2D)
             {
-                MessageBoxResult magBox = MessageBox.Show("Camera Views Supported only in 3D Mode \n Do you want to Switch to 3D Walk mode?", "No Support in 2D Mode", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-                if (magBox == MessageBoxResult.Yes)
+                MessageBoxResult answer = MessageBox.Show("Camera Views Supported only in 3D Mode \n Do you want to Switch to 3D Walk mode?", "No Support in 2D Mode", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                if (answer == MessageBoxResult.Yes)
                 {
                     if (_EonController == null)
                         return;
