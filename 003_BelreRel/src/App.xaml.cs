@@ -88,7 +88,7 @@ namespace BelreRel
             bool isenvironmentcp = false;
 
             int idfromcp = -1;
-            int meetingidfromcp = -1;
+            int useridfromcp = -1;
             int eondownloadappid = -1;
 
             foreach (String iarg in e.Args)
@@ -112,14 +112,14 @@ namespace BelreRel
                     else if (iarg.Contains("startmeeting_"))
                     {
                         int level;
-                        Globals.extractIdForStartMeeting(iarg, out level, out meetingidfromcp);
+                        Globals.extractIdForStartMeeting(iarg, out level, out useridfromcp);
                         IColiseum coliseum = new ColiseumManager();
-                        coliseum.MeetNow(meetingidfromcp, level);
+                        coliseum.MeetNow(useridfromcp, level);
                         return;
                     }
                     else if (iarg.Contains("eonapplication_"))
                     {
-                        if (!Globals.extractEonApplicationDownload(iarg, out meetingidfromcp, out eondownloadappid))
+                        if (!Globals.extractEonApplicationDownload(iarg, out useridfromcp, out eondownloadappid))
                         {
                             System.Windows.MessageBox.Show("Unable to download EON application, terminating BelreRel!", "Invalid Custom URL", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                             Shutdown();
