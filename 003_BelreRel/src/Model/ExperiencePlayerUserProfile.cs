@@ -159,7 +159,7 @@ namespace BelreRel.Model
         /// </summary>
         public int AuthenticateSocialNetwork(string _userID)
         {
-            int temp = 0;
+            int result = 0;
             try
             {
                 var userInfo = EEPortalServices.ValidateUserSocialNetwork(_userID, currentMachineInformation);
@@ -168,7 +168,7 @@ namespace BelreRel.Model
                 licensefeaturebit = userInfo.LicenseInformation.LicenseFeatureBit;
                 
 
-                temp = 1;
+                result = 1;
                 username = userInfo.LoginEmail;
                 _userid = userInfo.UserID;
             }
@@ -205,7 +205,7 @@ namespace BelreRel.Model
                 }
             }
 
-            return temp;
+            return result;
         }
 
         public override void Logout()
