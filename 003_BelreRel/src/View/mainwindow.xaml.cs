@@ -362,7 +362,7 @@ namespace BelreRel.View
             // not missed.
             eonXControl.OnStartComplete += eonXControl_OnStereoStartComplete;
             _MainWindowViewModel.InitializeEonX(eonXControl);
-            _MainWindowViewModel.switchcurrentviewmode(mode);
+            _MainWindowViewModel.SwitchStereoMode(mode);
         }
 
         /// <summary>

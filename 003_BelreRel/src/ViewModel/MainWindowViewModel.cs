@@ -1339,7 +1339,7 @@ namespace BelreRel.ViewModel
         /// In APPLICATION mode the application's own file for the mode is started with no licence
         /// check here. CanRunEonAppinStereo performs that check separately.
         /// </summary>
-        public void switchcurrentviewmode(StereoMode mode)
+        public void SwitchStereoMode(StereoMode mode)
         {
             if (_CurrentRunningMode == RunningMode.SCENE)
             {
