@@ -138,16 +138,16 @@ namespace BelreRel.View
         }
         private void LoadRecentDocument()
         {
-            string ApplicationDataDir = Path.Combine(App.GetCurrentApplicationData(), eeprecentdoc);
+            string recentDocumentPath = Path.Combine(App.GetCurrentApplicationData(), eeprecentdoc);
             
-            if (File.Exists(ApplicationDataDir))
+            if (File.Exists(recentDocumentPath))
             {
                 XmlDocument document = new XmlDocument();
                 // With no resolver, external DTDs and entities in the file are not fetched.
                 document.XmlResolver = null;
                 try
                 {
-                    document.Load(ApplicationDataDir);
+                    document.Load(recentDocumentPath);
                     recentDocManager.Deserialize(document.OuterXml);
                 }
                 catch (XmlException ex)
@@ -160,13 +160,13 @@ namespace BelreRel.View
 
         private void SaveRecentDocument()
         {
-            string ApplicationDataDir = Path.Combine(App.GetCurrentApplicationData(), eeprecentdoc);
+            string recentDocumentPath = Path.Combine(App.GetCurrentApplicationData(), eeprecentdoc);
 
             XmlDocument document = new XmlDocument();
             string xmlContent = recentDocManager.Serialize();
 
             document.LoadXml(xmlContent);
-            document.Save(ApplicationDataDir);
+            document.Save(recentDocumentPath);
         }
         
         private void RibbonWindow_Loaded(object sender, RoutedEventArgs e)
