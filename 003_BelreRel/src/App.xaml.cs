@@ -30,7 +30,7 @@ namespace BelreRel
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        private string GetLogFilePath()
+        private string GetLogFileName()
         {
             DateTime dt = DateTime.Now;
 
@@ -54,7 +54,7 @@ namespace BelreRel
                     {
                         Directory.CreateDirectory(currentAppDataDir);
                     }
-                    fa.File = currentAppDataDir + "\\" + GetLogFilePath();
+                    fa.File = currentAppDataDir + "\\" + GetLogFileName();
                     fa.ActivateOptions();
                     break;
                 }
