@@ -49,12 +49,12 @@ namespace BelreRel
                 {
                     FileAppender fa = (FileAppender)a;
                     // Programmatically set this to the desired location here
-                    string currentAppDataDir = (GetCurrentApplicationData() + "\\" + "Log");
-                    if (!Directory.Exists(currentAppDataDir))
+                    string logDir = (GetCurrentApplicationData() + "\\" + "Log");
+                    if (!Directory.Exists(logDir))
                     {
-                        Directory.CreateDirectory(currentAppDataDir);
+                        Directory.CreateDirectory(logDir);
                     }
-                    fa.File = currentAppDataDir + "\\" + GetLogFileName();
+                    fa.File = logDir + "\\" + GetLogFileName();
                     fa.ActivateOptions();
                     break;
                 }
