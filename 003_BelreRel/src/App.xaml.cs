@@ -162,7 +162,7 @@ namespace BelreRel
             }
 
 
-            ViewModel.MainWindowViewModel mgr = new ViewModel.MainWindowViewModel();
+            ViewModel.MainWindowViewModel viewmodel = new ViewModel.MainWindowViewModel();
 
             if (iseondownloadappcustomprotocol)
             {
@@ -177,7 +177,7 @@ namespace BelreRel
                 this.MainWindow = new View.BelreRelWindow();
             }
 
-            MainWindow.DataContext = mgr;
+            MainWindow.DataContext = viewmodel;
             MainWindow.Closed += ((sender, ev) =>
             {
                 System.Windows.Application.Current.Shutdown();
