@@ -1144,9 +1144,9 @@ namespace BelreRel.ViewModel
                 return true;   
             }
 
-            LoginDialog logindlog = new LoginDialog();
-            logindlog.Owner = base._MainView;
-            logindlog.ShowDialog();
+            LoginDialog logindialog = new LoginDialog();
+            logindialog.Owner = base._MainView;
+            logindialog.ShowDialog();
 
             if (!ExperiencePlayerUserProfile.Instance.IsAuthenticated)
             {
