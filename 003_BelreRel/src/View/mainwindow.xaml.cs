@@ -74,9 +74,7 @@ namespace BelreRel.View
 
         void EONExperienceWindow_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            MainWindowViewModel dc = e.NewValue as MainWindowViewModel;
-
-            _MainWindowViewModel = dc;
+            _MainWindowViewModel = e.NewValue as MainWindowViewModel;
 
             // Recent documents are read from disk before the manager is handed to the view model.
             LoadRecentDocument();
