@@ -907,8 +907,7 @@ namespace BelreRel.ViewModel
             if (result == true)
             {
                 // Save Document
-                string filename = dlg.FileName;
-                string fullpath = CollapseDoubledBackslashes(filename);
+                string fullpath = CollapseDoubledBackslashes(dlg.FileName);
                 log.Debug("Save screen grab to " + fullpath);
                 // Only .png paths are saved. Any other chosen name is ignored without a message.
                 if (fullpath.EndsWith(@".png"))
