@@ -87,7 +87,7 @@ namespace BelreRel
             bool iseondownloadappcustomprotocol = false;
             bool isenvironmentcp = false;
 
-            int idfromcp = -1;
+            int meetingidfromcp = -1;
             int useridfromcp = -1;
             int eondownloadappid = -1;
 
@@ -104,7 +104,7 @@ namespace BelreRel
                 {
                     if (iarg.Contains("joinmeeting_"))
                     {
-                        idfromcp = Globals.extractidfromcoliseumcustomprotocol(iarg);
+                        meetingidfromcp = Globals.extractidfromcoliseumcustomprotocol(iarg);
                         coliseummodemeetingid = true;
 
                         break;
@@ -142,7 +142,7 @@ namespace BelreRel
             {
                 IColiseum coliseum = new ColiseumManager();
 
-                if (coliseummodemeetingid && idfromcp < 0)
+                if (coliseummodemeetingid && meetingidfromcp < 0)
                 {
                     System.Windows.MessageBox.Show("Invalid Meeting ID is provided.  Please input the correct Meeting ID in the next dialog.");
                     coliseum.JoinMeeting();
@@ -151,7 +151,7 @@ namespace BelreRel
 
                 if (coliseummodemeetingid)
                 {
-                    coliseum.JoinMeeting(idfromcp);
+                    coliseum.JoinMeeting(meetingidfromcp);
                 }
                 else
                 {
