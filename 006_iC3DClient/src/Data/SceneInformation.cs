@@ -43,7 +43,7 @@ namespace iC3D_Client.Data
         {
             Directory.CreateDirectory(_folder);
             string download = Path.Combine(_folder, Path.GetFileName(new Uri(SceneSourceURL).LocalPath));
-            if (!Ultility.DownloadContent(SceneSourceURL, download))
+            if (!Utility.DownloadContent(SceneSourceURL, download))
             {
                 log.Error("Unable to download the meeting scene " + SceneSourceURL);
                 return;

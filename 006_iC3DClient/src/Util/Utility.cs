@@ -14,7 +14,7 @@ namespace iC3D_Client.Util
     /// <summary>
     /// This class provides utility functions for Coliseum.
     /// </summary>
-    class Ultility
+    class Utility
     {
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
