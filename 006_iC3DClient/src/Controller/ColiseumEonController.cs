@@ -48,15 +48,15 @@ namespace iC3D_Client.Controller
             int totalnumberobj = 0;
             //We just need total number.
             // The first one will be immediate loaded, then it follow with next objecttodownload
-            var lvl = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstoloadimmediately;
-            var ltl = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstodownload;
-            if (lvl != null)
+            var immediateobjects = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstoloadimmediately;
+            var downloadobjects = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstodownload;
+            if (immediateobjects != null)
             {
-                totalnumberobj += lvl.Count;
+                totalnumberobj += immediateobjects.Count;
             }
-            if (ltl != null)
+            if (downloadobjects != null)
             {
-                totalnumberobj += ltl.Count;
+                totalnumberobj += downloadobjects.Count;
             }
 
             _EonEventSender.SendEventToEon("TotalNumberObjects=" + totalnumberobj);
@@ -170,21 +170,21 @@ namespace iC3D_Client.Controller
         private readonly object _ContentLoaderLock = new object();
         void dowork()
         {
-            AlvavelContentLoader _ContentLoader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
+            AlvavelContentLoader contentloader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
 
             // Each call loads one object. Workers take their turns, so the finished event is sent
             // only on the call where the loader first reports that all objects are loaded.
             lock (_ContentLoaderLock)
-            if(_ContentLoader!=null)
-            if (_ContentLoader.loadedallobjects != true)
+            if(contentloader!=null)
+            if (contentloader.loadedallobjects != true)
             {
-                _ContentLoader.LoadNextObject();
-                if (_ContentLoader.loadedallobjects == true)
+                contentloader.LoadNextObject();
+                if (contentloader.loadedallobjects == true)
                 {
 
                     // The warning is shown once, after the last object, and the finished event is
                     // still sent.
-                    if (_ContentLoader.someobjectnotdownloaded)
+                    if (contentloader.someobjectnotdownloaded)
                         System.Windows.MessageBox.Show("One or more contents could not be loaded into this computer.", "Content Warning", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
 
                     SendLoadSceneFinishedEvent();
@@ -199,34 +199,34 @@ namespace iC3D_Client.Controller
         /// </summary>
         private void TaskLoadAllObjects()
         {
-            AlvavelContentLoader _ContentLoader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
-            List<XmlNode> _TmpList = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstoloadimmediately;
-            List<XmlNode> _TmpList2 = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstodownload;
+            AlvavelContentLoader contentloader = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.contentloader;
+            List<XmlNode> immediateobjects = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstoloadimmediately;
+            List<XmlNode> downloadobjects = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.objectstodownload;
 
-            if (_ContentLoader != null)
+            if (contentloader != null)
             {
                 // The branch order matters. Both lists empty finishes at once. Only immediate
                 // objects validates the scene and loads that many. Both non-empty uses the
                 // parameterless initial load. Only downloads starts the one-by-one loader.
-                if ((_TmpList.Count == 0 && _TmpList2.Count == 0))
+                if (immediateobjects.Count == 0 && downloadobjects.Count == 0)
                 {
                     SendLoadSceneFinishedEvent();
                     return;
                 }
 
-                if (_TmpList.Count != 0 && _TmpList2.Count == 0)
+                if (immediateobjects.Count != 0 && downloadobjects.Count == 0)
                 {
                     EoSFile.ValidateScene(ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.scenexmlfile);
-                    _ContentLoader.LoadInitialObjects(ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.scenexmlfile, _TmpList.Count);
+                    contentloader.LoadInitialObjects(ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.scenexmlfile, immediateobjects.Count);
                     return;
                 }
 
-                if (_TmpList.Count != 0)
+                if (immediateobjects.Count != 0)
                 {
-                    _ContentLoader.LoadInitialObjects();
+                    contentloader.LoadInitialObjects();
                     return;
                 }
-                if (_TmpList2.Count != 0)
+                if (downloadobjects.Count != 0)
                 {
                     LoadSingleObject();
                     return;
