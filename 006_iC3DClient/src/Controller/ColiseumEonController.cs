@@ -62,14 +62,11 @@ namespace iC3D_Client.Controller
             _EonEventSender.SendEventToEon("TotalNumberObjects=" + totalnumberobj);
 
 
-            string tmpviewpointfilepath = null;
             var viewpointxml = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.viewpointcollection;
             if (viewpointxml != null)
             {
                 try
                 {
-                    XmlNode xmldoc = viewpointxml;
-
                     // A random file name in the temp folder avoids collisions between sessions;
                     // the file is not deleted here.
                     string path = Path.GetTempPath() + Path.GetRandomFileName() + ".xml";
@@ -77,10 +74,9 @@ namespace iC3D_Client.Controller
                     // engine reads the file only after this, by path.
                     using (XmlWriter wrt = XmlWriter.Create(path))
                     {
-                        xmldoc.WriteTo(wrt);
+                        viewpointxml.WriteTo(wrt);
                     }
-                    tmpviewpointfilepath = path;
-                    _EonEventSender.SendEventToEon("PrepareLoadScene=" + tmpviewpointfilepath);
+                    _EonEventSender.SendEventToEon("PrepareLoadScene=" + path);
                     // Returns so that only one PrepareLoadScene event is sent; if writing fails,
                     // the event without a path below is sent instead.
                     return;
@@ -132,22 +128,20 @@ namespace iC3D_Client.Controller
 
         private void SendLoadSceneFinishedEvent()
         {
-            string tmpstere = null;
+            string stereofilepath = null;
             var stereoxml = ColiseumUserProfile.GetUserProfile.GetCurrentSession().SceneInformation.stereo;
             if (stereoxml != null)
             {
                 try
                 {
-                    XmlNode xmldoc = stereoxml;
-
                     string path = Path.GetTempPath() + Path.GetRandomFileName() + ".xml";
                     using (XmlWriter wrt = XmlWriter.Create(path))
                     {
-                        xmldoc.WriteTo(wrt);
+                        stereoxml.WriteTo(wrt);
                     }
-                    // On failure tmpstere stays null and the event is sent as
+                    // On failure stereofilepath stays null and the event is sent as
                     // "FinishedLoadingAllObjects=" with an empty value.
-                    tmpstere = path;
+                    stereofilepath = path;
                 }
                 catch (Exception ex)
                 {
@@ -156,7 +150,7 @@ namespace iC3D_Client.Controller
 
 
             }
-            _EonEventSender.SendEventToEon("FinishedLoadingAllObjects=" + tmpstere);
+            _EonEventSender.SendEventToEon("FinishedLoadingAllObjects=" + stereofilepath);
 
 
         }
