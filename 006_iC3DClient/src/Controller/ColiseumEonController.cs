@@ -341,20 +341,20 @@ namespace iC3D_Client.Controller
             {
 
                 //value="5a6e29bf-3976-49c7-af03-72110e94f75b+https://en.wikipedia.org/wiki/Kyoto_%E2%80%93_Imperial_palace"
-                string[] _values2 = parts[1].Split(new char[] { '+' });
+                string[] mediainfo = parts[1].Split(new char[] { '+' });
                 // The value is "guid+path". new Guid throws FormatException if the first part is
                 // not a GUID.
-                Guid _guid = new Guid(_values2[0]);
-                _EonController_LoadReadOnlyWiki(new EONWiki(_guid, _values2[1]));
+                Guid id = new Guid(mediainfo[0]);
+                _EonController_LoadReadOnlyWiki(new EONWiki(id, mediainfo[1]));
                 return;
             }
             if (parts[0] == "LoadReadOnlyHyperlink")
             {
 
                 //value="5a6e29bf-3976-49c7-af03-72110e94f75b+https://en.wikipedia.org/wiki/Kyoto_%E2%80%93_Imperial_palace"
-                string[] _values2 = parts[1].Split(new char[] { '+' });
-                Guid _guid = new Guid(_values2[0]);
-                _EonController_LoadReadOnlyHyperlink( new EONHyperlink(_guid, _values2[1]));
+                string[] mediainfo = parts[1].Split(new char[] { '+' });
+                Guid id = new Guid(mediainfo[0]);
+                _EonController_LoadReadOnlyHyperlink( new EONHyperlink(id, mediainfo[1]));
                 return;
             }
             if (parts[0] == "GateTravelRequest")
