@@ -691,10 +691,10 @@ namespace iC3D_Client.Controller {
         }
 
         public bool ValidateInputDeviceID(int id) {
-            int inputsoundcard = voipclient.GetInputDeviceCount(2);
+            int inputsoundcard = voipclient.GetInputDeviceCount((int)SoundSystem.SOUND_3D_VECTORSOUND);
             bool result = false;
             for (int i = 0; i < inputsoundcard; i++) {
-                if (id == voipclient.GetInputDeviceID(2, i)) {
+                if (id == voipclient.GetInputDeviceID((int)SoundSystem.SOUND_3D_VECTORSOUND, i)) {
                     result = true;
                     break;
                 }
@@ -703,10 +703,10 @@ namespace iC3D_Client.Controller {
         }
 
         public bool ValidateOutputDeviceID(int id) {
-            int inputsoundcard = voipclient.GetOutputDeviceCount(2);
+            int outputsoundcard = voipclient.GetOutputDeviceCount((int)SoundSystem.SOUND_3D_VECTORSOUND);
             bool result = false;
-            for (int i = 0; i < inputsoundcard; i++) {
-                if (id == voipclient.GetOutputDeviceID(2, i)) {
+            for (int i = 0; i < outputsoundcard; i++) {
+                if (id == voipclient.GetOutputDeviceID((int)SoundSystem.SOUND_3D_VECTORSOUND, i)) {
                     result = true;
                     break;
                 }
