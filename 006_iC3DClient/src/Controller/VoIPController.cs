@@ -651,16 +651,16 @@ namespace iC3D_Client.Controller {
                     MeetingEnded();
                 }
                 else if (szMessage.StartsWith("CHANGE_PRESENTER")) {
-                    String[] e = szMessage.Split(':');
-                    int i = -1;
+                    String[] parts = szMessage.Split(':');
+                    int presenterid = -1;
                     try {
-                        i = Int32.Parse(e[1]);
+                        presenterid = Int32.Parse(parts[1]);
                     }
                     catch {
-                        i = -1;
+                        presenterid = -1;
                     }
 
-                    PresenterChanged(i);
+                    PresenterChanged(presenterid);
                 }
                 else if (szMessage.Equals("MUTE")) {
                     if (!_CurrentSession.IsOrganizer) {
