@@ -63,7 +63,7 @@ namespace iC3D_Client.View.Main
             }
             else
             {
-                ListDevices(2);
+                ListDevices((int)ZenteVex.SoundSystem.SOUND_3D_VECTORSOUND);
                 timer1.Start();
             }
         }
