@@ -25,7 +25,7 @@ namespace iC3D_Client.View.Main
         private List<DeviceInfo> outputdevices;
         private int soundsystem;
         private ColiseumUserProfile profile;
-        private System.Timers.Timer timer1;
+        private System.Timers.Timer leveltimer;
         private int _selectedInputID;
         private int _selectedOutputID;
 
@@ -37,9 +37,9 @@ namespace iC3D_Client.View.Main
         public VoiceConfiguration()
         {
             profile = ColiseumUserProfile.GetUserProfile;
-            timer1 = new System.Timers.Timer();
-            timer1.Interval = 100;
-            timer1.Elapsed += new ElapsedEventHandler(timer1_Elapsed);
+            leveltimer = new System.Timers.Timer();
+            leveltimer.Interval = 100;
+            leveltimer.Elapsed += new ElapsedEventHandler(leveltimer_Elapsed);
             
             
             InitializeComponent();
@@ -64,7 +64,7 @@ namespace iC3D_Client.View.Main
             else
             {
                 ListDevices((int)ZenteVex.SoundSystem.SOUND_3D_VECTORSOUND);
-                timer1.Start();
+                leveltimer.Start();
             }
         }
 
@@ -73,15 +73,15 @@ namespace iC3D_Client.View.Main
         /// Runs on a thread-pool thread, so the ProgressBar can only be updated through the
         /// Dispatcher.
         /// </summary>
-        void timer1_Elapsed(object sender, ElapsedEventArgs e)
+        void leveltimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (_controller.IsInitilized())
             {
-                int _Microphone = (_controller.GetCurrentInputLevel());
+                int level = _controller.GetCurrentInputLevel();
                 Dispatcher.Invoke(DispatcherPriority.Normal, new System.Windows.Forms.MethodInvoker(delegate
                 {
                     // Clamped to the bar's Maximum of 20; a reading of 35 shows as 20.
-                    MicrophoneLevel.Value = _Microphone>20 ? 20 : _Microphone;
+                    MicrophoneLevel.Value = level>20 ? 20 : level;
                 }));
             }
         }
@@ -180,8 +180,8 @@ namespace iC3D_Client.View.Main
         private void Window_Unloaded(object sender, RoutedEventArgs e)
         {
             // The timer keeps firing on its own thread unless it is stopped here.
-            timer1.Stop();
-            timer1.Dispose();
+            leveltimer.Stop();
+            leveltimer.Dispose();
         }
 
         private void SelectionChanged(object sender, SelectionChangedEventArgs e)
