@@ -92,7 +92,7 @@ namespace iC3D_Client.View.Main
         /// </summary>
         private void ListDevices(int nSoundSystem)
         {    
-            int _CurrentInputID = 0, _CurrentOutputID = 0;
+            int inputindex = 0, outputindex = 0;
             // Clearing the combo boxes resets SelectedIndex to -1 and raises SelectionChanged,
             // which the handler skips for -1.
             inputComboBox.Items.Clear();
@@ -114,7 +114,7 @@ namespace iC3D_Client.View.Main
                 // index stays 0, the first device.
                 if (inputdevices[i].deviceid == profile.SelectedInputDeviceID)
                 {
-                    _CurrentInputID = i;
+                    inputindex = i;
                 }
             }
 
@@ -125,13 +125,13 @@ namespace iC3D_Client.View.Main
 
                 if (outputdevices[i].deviceid == profile.SelectedOutputDeviceID)
                 {
-                    _CurrentOutputID = i;
+                    outputindex = i;
                 }
             }
             // Setting SelectedIndex raises SelectionChanged, which writes the profile and
             // reinitializes sound.
-            inputComboBox.SelectedIndex = _CurrentInputID;
-            outputComboBox.SelectedIndex = _CurrentOutputID;
+            inputComboBox.SelectedIndex = inputindex;
+            outputComboBox.SelectedIndex = outputindex;
         }
         #endregion
 
