@@ -190,14 +190,12 @@ namespace iC3D_Client.View.Main
             // -1 means no selection, for example while the items are being cleared.
             if (inputComboBox.SelectedIndex != -1)
             {
-                DeviceInfo _inInfo = inputdevices[inputComboBox.SelectedIndex];
-                inID = _inInfo.deviceid;
+                inID = inputdevices[inputComboBox.SelectedIndex].deviceid;
                 profile.SelectedInputDeviceID = inID;
             }
             if (outputComboBox.SelectedIndex != -1)
             {
-                DeviceInfo _outInfo = outputdevices[outputComboBox.SelectedIndex];
-                outID = _outInfo.deviceid;
+                outID = outputdevices[outputComboBox.SelectedIndex].deviceid;
                 profile.SelectedOutputDeviceID = outID;
             }
             // Every selection change reinitializes the sound system immediately; Set only closes
