@@ -189,14 +189,11 @@ namespace iC3D_Client.Controller
             // of them.
             if (pptURL != null && pptURL != string.Empty)
             {
-                if (pptURL != null && pptURL != string.Empty)
-                {
-                    XmlElement cousinEle = xmldoc.CreateElement("Presentations");
-                    XmlElement child = xmldoc.CreateElement("Presentation");
-                    child.SetAttribute("prototypeURI", pptURL);
-                    cousinEle.AppendChild(child);
-                    xmldoc.DocumentElement.AppendChild(cousinEle);
-                }
+                XmlElement cousinEle = xmldoc.CreateElement("Presentations");
+                XmlElement child = xmldoc.CreateElement("Presentation");
+                child.SetAttribute("prototypeURI", pptURL);
+                cousinEle.AppendChild(child);
+                xmldoc.DocumentElement.AppendChild(cousinEle);
             }
         }
 
