@@ -126,17 +126,17 @@ namespace iC3D_Client.Controller
             RemoveApplications();
             // An empty list still appends an empty Applications element, which
             // IsContainApplication reports as absent.
-            XmlElement cousinEles = xmldoc.CreateElement("Applications");
+            XmlElement listElement = xmldoc.CreateElement("Applications");
             // A null list throws here, after the old applications have already been removed.
             for (int i = 0; i < applist.Count; i++)
             {
                 XmlElement child = xmldoc.CreateElement("Application");
                 child.SetAttribute("prototypeURI", applist[i]);
-                cousinEles.AppendChild(child);
+                listElement.AppendChild(child);
             }
             // add element to the document root
             XmlElement root = xmldoc.DocumentElement;
-            root.AppendChild(cousinEles);
+            root.AppendChild(listElement);
 
         }
 
@@ -145,17 +145,17 @@ namespace iC3D_Client.Controller
             RemoveVideos();
             // As with applications, old lists are removed first and an empty list leaves an empty
             // Videos element.
-            XmlElement cousinEles = xmldoc.CreateElement("Videos");
+            XmlElement listElement = xmldoc.CreateElement("Videos");
             for (int i = 0; i < videolist.Count; i++)
             {
                 XmlElement child = xmldoc.CreateElement("Video");
                 child.SetAttribute("prototypeURI", videolist[i].PrototypeURI);
                 child.SetAttribute("thumbnailURI", videolist[i].ThumbnailURI);
-                cousinEles.AppendChild(child);
+                listElement.AppendChild(child);
             }
             // add element to the document root
             XmlElement root = xmldoc.DocumentElement;
-            root.AppendChild(cousinEles);
+            root.AppendChild(listElement);
         }
 
         public void RemoveVideos()
@@ -189,11 +189,11 @@ namespace iC3D_Client.Controller
             // of them.
             if (pptURL != null && pptURL != string.Empty)
             {
-                XmlElement cousinEle = xmldoc.CreateElement("Presentations");
+                XmlElement listElement = xmldoc.CreateElement("Presentations");
                 XmlElement child = xmldoc.CreateElement("Presentation");
                 child.SetAttribute("prototypeURI", pptURL);
-                cousinEle.AppendChild(child);
-                xmldoc.DocumentElement.AppendChild(cousinEle);
+                listElement.AppendChild(child);
+                xmldoc.DocumentElement.AppendChild(listElement);
             }
         }
 
