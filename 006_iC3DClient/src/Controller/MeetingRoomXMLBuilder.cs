@@ -281,14 +281,14 @@ namespace iC3D_Client.Controller
             List<string> appList = new List<string>();
             // There is no catch here, so an Application without prototypeURI throws
             // NullReferenceException to the caller.
-            XmlNodeList aliasNodes = xmldoc.SelectNodes("/Space/Applications/Application");
+            XmlNodeList nodes = xmldoc.SelectNodes("/Space/Applications/Application");
 
-            if (aliasNodes != null && aliasNodes.Count != 0)
+            if (nodes != null && nodes.Count != 0)
             {
-                for (int i = 0; i < aliasNodes.Count; i++)
+                for (int i = 0; i < nodes.Count; i++)
                 {
-                    XmlNode aliasNode = aliasNodes[i];
-                    String app = aliasNode.Attributes["prototypeURI"].Value;
+                    XmlNode node = nodes[i];
+                    String app = node.Attributes["prototypeURI"].Value;
                     appList.Add(app);
                 }
             }
@@ -301,13 +301,13 @@ namespace iC3D_Client.Controller
             {
                 // A Video without prototypeURI is caught and logged, and the URLs read before it
                 // are still returned. Thumbnails are never read back.
-                XmlNodeList aliasNodes = xmldoc.SelectNodes("/Space/Videos/Video");
-                if (aliasNodes != null && aliasNodes.Count != 0)
+                XmlNodeList nodes = xmldoc.SelectNodes("/Space/Videos/Video");
+                if (nodes != null && nodes.Count != 0)
                 {
-                    for (int i = 0; i < aliasNodes.Count; i++)
+                    for (int i = 0; i < nodes.Count; i++)
                     {
-                        XmlNode aliasNode = aliasNodes[i];
-                        String url = aliasNode.Attributes["prototypeURI"].Value;
+                        XmlNode node = nodes[i];
+                        String url = node.Attributes["prototypeURI"].Value;
                         videoList.Add(url);
                     }
                 }
