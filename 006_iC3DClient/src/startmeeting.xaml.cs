@@ -127,9 +127,9 @@ namespace iC3D_Client
         {
             _userinfo.AvatarType = getSelection();
 
-            Regex regex = new Regex(@"^[a-zA-Z0-9\s]*$");
-            Regex regex1 = new Regex(@"^[\s]*$");
-            if (!regex.IsMatch(NickNameText.Text) || regex1.IsMatch(NickNameText.Text))
+            Regex alphanumeric = new Regex(@"^[a-zA-Z0-9\s]*$");
+            Regex blank = new Regex(@"^[\s]*$");
+            if (!alphanumeric.IsMatch(NickNameText.Text) || blank.IsMatch(NickNameText.Text))
             {
                 MessageBox.Show("You have provided an invalid nickname. Nickname should contain only alphanumeric characters", "Invalid nickname");
                 return;
