@@ -117,10 +117,9 @@ namespace iC3D_Client
         /// <param name="userID"></param>
         public void StartMeeting(int meetingID, int userID)
         {
-            String MeetingTopic ="MeetNow";
             MeetingUserInformation info = new MeetingUserInformation();
             StartMeeting startwindow = new StartMeeting(ref info);
-            startwindow.MeetingTopic =MeetingTopic;
+            startwindow.MeetingTopic ="MeetNow";
             startwindow.MeetingID = meetingID;
             startwindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             bool? result=startwindow.ShowDialog();
