@@ -71,22 +71,22 @@ namespace iC3D_Client.View.Misc
 
         public static System.Windows.MessageBoxResult Show(string inputtext, System.Windows.MessageBoxButton shownbuttons)
         {
-            CustomMessageBox svm = new CustomMessageBox();
+            CustomMessageBox messagebox = new CustomMessageBox();
 
             //Change button levels depend on value of displayed buttons
             switch (shownbuttons)
             {
                 case System.Windows.MessageBoxButton.OK:
-                    svm.buttoncancel.Visibility = System.Windows.Visibility.Hidden;
-                    svm.buttonok.Margin = new Thickness(140, 88, 0, 0);
+                    messagebox.buttoncancel.Visibility = System.Windows.Visibility.Hidden;
+                    messagebox.buttonok.Margin = new Thickness(140, 88, 0, 0);
                     break;
             }
 
-            DisplayHyperlinkInTextBlock(svm.textBlock1, inputtext);
+            DisplayHyperlinkInTextBlock(messagebox.textBlock1, inputtext);
 
             //Show window
-            svm.ShowDialog();
-            return svm.result;
+            messagebox.ShowDialog();
+            return messagebox.result;
         }
 
         private void buttonok_Click(object sender, RoutedEventArgs e)
