@@ -47,9 +47,9 @@ namespace iC3D_Client.View.Startup.Attendee {
                 _currentsession = null;
                 parent.GoToJoinMeeting();
             }
-            catch(System.ServiceModel.CommunicationException webex) {
+            catch(System.ServiceModel.CommunicationException commex) {
                 MessageBox.Show("Unable to connect to server. Please check connection!", "Invalid connection - Coliseum", MessageBoxButton.OK, MessageBoxImage.Error);
-                JoinMeetingConfirmation.log.Error("Fail to join the session", webex);
+                JoinMeetingConfirmation.log.Error("Fail to join the session", commex);
 
                 if (check_status_timer != null)
                     check_status_timer.Stop();
@@ -143,9 +143,9 @@ namespace iC3D_Client.View.Startup.Attendee {
                 _currentsession = null;
                 parent.GoToJoinMeeting();
             }
-            catch (System.ServiceModel.CommunicationException webex) {
+            catch (System.ServiceModel.CommunicationException commex) {
                 MessageBox.Show("Unable to connect to server. Please check connection!", "Invalid connection - Coliseum", MessageBoxButton.OK, MessageBoxImage.Error);
-                JoinMeetingConfirmation.log.Error("Fail to join the session", webex);
+                JoinMeetingConfirmation.log.Error("Fail to join the session", commex);
 
                 Data.ColiseumUserProfile.GetUserProfile.UninitilizeSession();
                 parent.GoToJoinMeeting();
